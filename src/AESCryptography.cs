@@ -78,7 +78,7 @@ public class AESCryptography
 			{
 				using (CryptoStream cryptoStream = new CryptoStream(memStream, decryptor, CryptoStreamMode.Read))
 				{
-					byteCount = cryptoStream.Read(plainTextBytes, 0, plainTextBytes.Length);
+					byteCount = cryptoStream.ReadAtLeast(plainTextBytes, plainTextBytes.Length, false);
 					memStream.Close();
 					cryptoStream.Close();
 				}

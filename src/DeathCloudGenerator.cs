@@ -39,14 +39,14 @@ public class DeathCloudGenerator : MonoBehaviour
         // Subscribed on every enable and removed again in OnDisable, so the handler is never
         // attached twice.
         BrainCloudManager.Instance.LeaderboardDownloaded += CreateFriendsDeathCloud;
-        BrainCloudManager.Instance.DownloadLeaderboard("DailyScores", false);
+        StartCoroutine(BrainCloudManager.Instance.DownloadLeaderboard("DailyScores", false));
 
     }
 	
 	void CreateUserScoreCloud(string key)
 	{		
 		// A stored value of 0 means no score is saved and no marker is made.
-		var a = PlayerPrefs.GetInt("Player " + key, 0);
+		var a = PlayerPrefs.GetInt(key == "LastScore" ? "LastFlight" : "Player " + key, 0);
 		if (a != 0)
 		{
 			int b = 0;            

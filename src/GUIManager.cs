@@ -523,7 +523,7 @@ public class GUIManager : MonoBehaviour
             // The challenge entry date is stored encrypted. Chalenge decrypts it with the same
             // arguments, so they must stay identical in both places or the stored date becomes
             // unreadable.
-            PlayerPrefs.SetString("Last date enter to challenge", AESCryptography.Encrypt(DateTime.Now.Date.ToString(), "ENCRYPTION_PASSPHRASE", "ENCRYPTION_SALT", "SHA1", 2, "ENCRYPTION_IV_16B", 256));
+            PlayerPrefs.SetString("Last date enter to challenge", AESCryptography.Encrypt(DateTime.Now.Date.ToString(), "ENCRYPTION_PASSPHRASE", "ENCRYPTION_SALT", "SHA1", 2, "ENCRYPTION_IV_16", 256));
             // A score of 0 is posted when a daily challenge starts, and the day's collected count
             // is cleared.
             ISN_Singleton<BrainCloudManager>.Instance.PostScore("DailyScores", 0);
@@ -633,7 +633,7 @@ public class GUIManager : MonoBehaviour
             }
             else
             {
-                tmpString = AESCryptography.Decrypt(tmpString, "ENCRYPTION_PASSPHRASE", "ENCRYPTION_SALT", "SHA1", 2, "ENCRYPTION_IV_16B", 256);
+                tmpString = AESCryptography.Decrypt(tmpString, "ENCRYPTION_PASSPHRASE", "ENCRYPTION_SALT", "SHA1", 2, "ENCRYPTION_IV_16", 256);
                 
                 DateTime lastGetChallenge = DateTime.Parse(tmpString);
                 difDate = DateTime.Now.Date - lastGetChallenge;
