@@ -2,8 +2,8 @@
 // them (blank art: sprites keep a name, labels a text, buttons are a box collider and a tk2dUIItem).
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
+using static Parts;
 
 static class Menus
 {
@@ -36,46 +36,17 @@ static class Menus
 		PromoBanner();
 	}
 
-	// Sets fields (private [SerializeField] ones too) by name: Set(target, "field", value, ...).
-	static void Set(object target, params object[] pairs) {
-		for (int i = 0; i < pairs.Length; i += 2) {
-			FieldInfo f = null;
-			for (Type t = target.GetType(); f == null && t != null; t = t.BaseType)
-				f = t.GetField((string)pairs[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f == null)
-				throw new MissingFieldException(target.GetType().Name, (string)pairs[i]);
-			f.SetValue(target, pairs[i + 1]);
-		}
-	}
-
-	static GameObject Obj(string name, GameObject parent, float x = 0, float y = 0) {
-		GameObject go = new GameObject(name);
-		if (parent != null)
-			go.transform.SetParent(parent.transform, false);
-		go.transform.localPosition = new Vector3(x, y, 0);
-		return go;
-	}
-
 	static tk2dTextMesh Text(string name, GameObject parent, string text = "") {
-		tk2dTextMesh t = Obj(name, parent).AddComponent<tk2dTextMesh>();
-		t.text = text;
-		return t;
+		return Parts.Text(name, parent, text, 0, 0);
 	}
 
 	static tk2dSprite Sprite(string name, GameObject parent, string sprite) {
-		tk2dSprite s = Obj(name, parent).AddComponent<tk2dSprite>();
-		s.SetSprite(sprite);
-		return s;
+		return Obj(name, parent, sprite: sprite).GetComponent<tk2dSprite>();
 	}
 
-	// A button; a click message to target's method when given (as a scene wires it).
+	// A button showing its name (blank art); a click message to target's method when given (as a scene wires it).
 	static tk2dUIItem Button(string name, GameObject parent, GameObject target = null, string method = "") {
-		GameObject go = Obj(name, parent);
-		go.AddComponent<BoxCollider>();
-		tk2dUIItem item = go.AddComponent<tk2dUIItem>();
-		item.sendMessageTarget = target;
-		item.SendMessageOnClickMethodName = method;
-		return item;
+		return Parts.Button(name, parent, name, 0, 0, target, method);
 	}
 
 	// The coin (and tank) count of a store screen.
@@ -268,12 +239,6 @@ static class Menus
 		return b;
 	}
 
-	static tk2dUIItem SpecialButton(string name, GameObject parent) {
-		tk2dUIItem b = PriceButton(name, parent, name);
-		Sprite("Icon", b.gameObject, name);
-		return b;
-	}
-
 	// A tank offer sent to target by message, with its price from the config.
 	static void TankButton(string name, GameObject parent, GameObject target, string key) {
 		tk2dTextMesh price = Text("Price", Button(name, parent, target, name).gameObject);
@@ -292,8 +257,8 @@ static class Menus
 		GameObject panel = Obj("Panel", root), coins = Obj("Coins", root), specials = Obj("Specials", root), promo = Obj("PromoScreen", root);
 		Set(menu, "btn_back", Button("BackButton", panel), "btn_buyCoins", Button("CoinsTab", panel), "btn_promo", Button("PromoButton", panel),
 			"btn_buySmallPackCoins", PriceButton("SmallPack", coins, "Small pack"), "btn_buyMediumPackCoins", PriceButton("MediumPack", coins, "Medium pack"),
-			"btn_buyLargePackCoins", PriceButton("LargePack", coins, "Large pack"), "btn_buyMultiplierCoin", SpecialButton("CoinMultiplier", specials),
-			"btn_buyAllPlanes", SpecialButton("AllPlanes", specials), "btn_buyRemoveAds", SpecialButton("FuelMultiplier", specials),
+			"btn_buyLargePackCoins", PriceButton("LargePack", coins, "Large pack"), "btn_buyMultiplierCoin", PriceButton("CoinMultiplier", specials, "Coins x2"),
+			"btn_buyAllPlanes", PriceButton("AllPlanes", specials, "All planes"), "btn_buyRemoveAds", PriceButton("FuelMultiplier", specials, "Fuel x2"),
 			"promoScreen", promo, "specials", specials, "coins", coins, "animationParts", new GameObject[] { panel, coins, specials });
 		if (!forSave)
 			Set(menu, "btn_buyTurbo", Button("TurboButton", panel));

@@ -58,8 +58,10 @@ static class Scene {
 		HidingLabel tapToBurst = Prompt("TapToBurst", -9, "Hold here", "for turbo"), tapToRule = Prompt("TapToRule", 9, "Touch here", "to steer");
 
 		// The plane; its look, colliders and speed come from the equipped skin.
+		// The "Player" box on the root is what hazards and the parachute meet (and what a rescue switches off);
+		// pickups and clouds meet the trigger child, whose iTween callback getCoin must not reach PlaneController.getCoin.
 		Parts.Box(plane, 3, 1.2f);
-		plane.AddComponent<TriggerPlayer>();
+		plane.AddComponent<TriggerForLightingCloud>();
 		GameObject front = Parts.Obj("Front", plane, 2, 0, 0, "front", active: false);
 		tk2dSprite fireLeft = Parts.Animated(Parts.Obj("FireLeft", plane, -1.8f, 0.2f, 0, "fire", active: false), "fire");
 		tk2dSprite fireRight = Parts.Animated(Parts.Obj("FireRight", plane, -1.8f, -0.2f, 0, "fire", active: false), "fire");
@@ -76,9 +78,9 @@ static class Scene {
 		CutCloudGenerator cg = cuts.AddComponent<CutCloudGenerator>();
 		cg.prefabBlueLoop = Prefabs.blueLoop;
 		cg.LoopStorage = loopStorage;
-		GameObject propellerTrigger = Parts.Obj("PropellerTrigger", plane), lightTrigger = Parts.Obj("LightTrigger", plane);
+		GameObject propellerTrigger = Parts.Obj("PropellerTrigger", plane), trigger = Parts.Obj("Trigger", plane);
 		propellerTrigger.AddComponent<TriggerPropeller>();
-		lightTrigger.AddComponent<TriggerForLightingCloud>();
+		trigger.AddComponent<TriggerPlayer>();
 		PlaneController pc = plane.AddComponent<PlaneController>();
 		pc.front = front;
 		pc.fireLeft = fireLeft;
@@ -91,7 +93,7 @@ static class Scene {
 		pc.joystickBorder = joystickBackground;
 		Parts.Set(pc, "explosionPrefab", Prefabs.explosion, "propeller", propeller, "flag", Parts.Obj("Flag", plane, -0.5f, 0.8f, 0, "flag").GetComponent<tk2dSprite>(),
 			"loopGenerator", loops, "cutCloudGenerator", cuts, "planeCollider", plane.GetComponent<BoxCollider>(),
-			"propellerCollider", Parts.Box(propellerTrigger, 0.6f, 1.2f, 1.6f), "triggerCollider", Parts.Box(lightTrigger, 4, 2));
+			"propellerCollider", Parts.Box(propellerTrigger, 0.6f, 1.2f, 1.6f), "triggerCollider", Parts.Box(trigger, 4, 2));
 		Parts.Set(plane.AddComponent<EffectOfTransitionsGenerator>(), "effectOfTransitions", Prefabs.transition, "distanceForNextTransition", 2000f);
 
 		// The generators the level switches on in play.

@@ -37,11 +37,9 @@ namespace UnityEngine {
 
 		internal override Area Shape() {
 			var a = new Area { min = new Vector2(float.MaxValue, float.MaxValue), max = new Vector2(float.MinValue, float.MinValue) };
-			Vector3 o = transform.position, s = transform.lossyScale;
-			Quaternion q = transform.rotation;
-			a.z = (o + q * Vector3.Scale(s, center)).z;
+			a.z = transform.TransformPoint(center).z;
 			for (int i = 0; i < 4; i++) {
-				Vector3 p = o + q * Vector3.Scale(s, center + new Vector3((i & 1) == 0 ? -size.x / 2 : size.x / 2, i < 2 ? -size.y / 2 : size.y / 2, 0));
+				Vector3 p = transform.TransformPoint(center + new Vector3((i & 1) == 0 ? -size.x / 2 : size.x / 2, i < 2 ? -size.y / 2 : size.y / 2, 0));
 				a.min = new Vector2(Math.Min(a.min.x, p.x), Math.Min(a.min.y, p.y));
 				a.max = new Vector2(Math.Max(a.max.x, p.x), Math.Max(a.max.y, p.y));
 			}

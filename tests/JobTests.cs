@@ -1,0 +1,14 @@
+// One short test a job of the design, played through the host's scene with the host's commands.
+using UnityEngine;
+using Xunit;
+
+public class JobTests {
+	[Fact]
+	public void LaunchSchedulesTheReminderAndShowsTheMainMenu() => Fresh.Run(() => {
+		Play play = new Play().Do("wait 2", "show");
+		Assert.Contains("[notification] scheduled in 86399 s", play.Text);
+		Assert.Contains("[Chartboost] interstitial ad shown", play.Text);
+		Assert.Contains("MainMenu:", play.Text);
+		Assert.Equal("50", PlayerPrefs.GetInt("SaveHeroPrice").ToString());
+	});
+}
