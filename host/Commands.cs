@@ -72,6 +72,11 @@ public class Session {
 			Input.PressKeyUp(KeyCode.Escape);
 			Engine.Step();
 			break;
+		case "type":
+			tk2dUITextInput input = UnityEngine.Object.FindObjectsOfType<tk2dUITextInput>().LastOrDefault();
+			if (input == null) output.WriteLine("type: no text input");
+			else input.Text = arg;
+			break;
 		case "show":
 			Show();
 			break;

@@ -1,12 +1,10 @@
 // The menus of the scene and the menu prefabs GUIManager instantiates, built in code as the engine would load
 // them (blank art: sprites keep a name, labels a text, buttons are a box collider and a tk2dUIItem).
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using static Parts;
 
-static class Menus
-{
+static class Menus {
 	static GameObject gold, silver, bronze;
 
 	public static void Build(GUIManager gui) {
@@ -121,10 +119,10 @@ static class Menus
 	// The popup showing a won or bought plane (PlaneBlankAnimation or PleaseBuyPlanePopup) inside box; tapping it equips the plane.
 	static T PlanePopup<T>(GameObject box, string name, PlaneContainer container) where T : PlaneBlankAnimation {
 		tk2dSprite filter = Sprite("Filter", box, "filter");
-		T popup = Button(name, box).gameObject.AddComponent<T>();
-		GameObject go = popup.gameObject, button = Obj("Button", go);
-		go.GetComponent<tk2dUIItem>().sendMessageTarget = go;
-		go.GetComponent<tk2dUIItem>().SendMessageOnClickMethodName = "SelectPlane";
+		tk2dUIItem item = Button(name, box, null, "SelectPlane");
+		item.sendMessageTarget = item.gameObject;
+		T popup = item.gameObject.AddComponent<T>();
+		GameObject go = item.gameObject, button = Obj("Button", go);
 		Set(popup, "sun", Sprite("Sun", go, "sun").gameObject, "planeImage", Sprite("Plane", go, "jet"), "planeNameImage", Sprite("PlaneName", go, "name"),
 			"planeNameText", Text("PlaneTitle", go), "filter", filter, "container", container, "buttonLabel", Text("Label", button, "Equip"),
 			"buttonBack", Sprite("Back", button, "blue button"), "button", button);
@@ -184,6 +182,7 @@ static class Menus
 		board.yesterdayScoresContent = yesterday;
 		board.inactiveCollider = block;
 		board.player = new List<LeaderboardPlayer>();
+		Text("Caption", go, "Place, players, prize");
 		Set(board, "myPlace", Text("MyPlace", go), "countOfAllPlaces", Text("Players", go), "prizeSize", Text("Prize", go),
 			"goldAward", gold, "silverAward", silver, "bronzeAward", bronze);
 		for (int i = 1; i <= 7; i++) {

@@ -57,9 +57,9 @@ static class Scene {
 		burstButton.gameObject.AddComponent<BurstButtonPosition>();
 		HidingLabel tapToBurst = Prompt("TapToBurst", -9, "Hold here", "for turbo"), tapToRule = Prompt("TapToRule", 9, "Touch here", "to steer");
 
-		// The plane; its look, colliders and speed come from the equipped skin.
-		// The "Player" box on the root is what hazards and the parachute meet (and what a rescue switches off);
-		// pickups and clouds meet the trigger child, whose iTween callback getCoin must not reach PlaneController.getCoin.
+		// The plane; its look, colliders and speed come from the equipped skin. Hazards and the parachute meet the
+		// "Player" box on the root (a rescue switches it off); pickups and clouds meet the Trigger child, so that
+		// TriggerPlayer's iTween callback getCoin(Collider) is not also sent to PlaneController.getCoin(int).
 		Parts.Box(plane, 3, 1.2f);
 		plane.AddComponent<TriggerForLightingCloud>();
 		GameObject front = Parts.Obj("Front", plane, 2, 0, 0, "front", active: false);

@@ -508,6 +508,7 @@ public class GUIManager : MonoBehaviour
         }
 
 
+        PlayerPrefs.SetInt("FirstPlay", 1);
         Input.multiTouchEnabled = true;
         // This is toggled like in PlayGame, so calls must alternate with the places that reset
         // gameStart to false.
