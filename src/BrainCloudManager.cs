@@ -73,7 +73,7 @@ public class BrainCloudManager : ISN_Singleton<BrainCloudManager> {
     {
         while (!BrainCloudWrapper.GetBC().Authenticated)
         {
-            if (!FacebookManager.IsLoggedIn)
+            if (FacebookManager.IsLoggedIn)
             {
                 string id = FacebookManager.shared().fbID;
 
