@@ -8,7 +8,10 @@ public class JobTests {
 		Play play = new Play().Do("wait 2", "show");
 		Assert.Contains("[notification] scheduled in 86399 s", play.Text);
 		Assert.Contains("[Chartboost] interstitial ad shown", play.Text);
-		Assert.Contains("MainMenu:", play.Text);
+		Assert.Matches("MainMenu: .*circle", play.Text);
 		Assert.Equal("50", PlayerPrefs.GetInt("SaveHeroPrice").ToString());
+		// The first-play pulse is for the first flight only.
+		play.Do("tap PlayButton", "wait 1");
+		Assert.Equal(1, PlayerPrefs.GetInt("FirstPlay"));
 	});
 }

@@ -262,4 +262,21 @@ public class RuleTests {
 		play.Do("tap PauseButton", "wait 1", "tap HomeButton", "wait 1", "tap ChallengeButton", "wait 2");
 		Assert.False(Find<ChallengeMenu>().resultMenu); // entered today: today's board
 	});
+
+	[Fact]
+	public void LaterRunsFlyMarkersForTheLastFlightTheRecordAndFriendsOnTodaysBoard() => Fresh.Run(() => {
+		string file = Path.Combine(Application.persistentDataPath, "backend.json");
+		File.WriteAllText(file, "{\"leaderboards\":{\"DailyScores\":{\"" + (DateTime.Now.Date - new DateTime(1970, 1, 1)).Days +
+			"\":[{\"playerId\":\"7\",\"score\":300,\"data\":{\"name\":\"Bob Lee\",\"facebookid\":\"7\"}}]}}}");
+		Environment.SetEnvironmentVariable("BACKEND_FILE", file);
+		Environment.SetEnvironmentVariable("FB_FRIENDS", "7");
+		Play play = Launch().Do("tap ProfileButton", "wait 1", "tap ShareButton", "answer Yes", "wait 1", "tap BackButton", "wait 1").Do(Fly);
+		Crash(play);
+		play.Do("wait 4");
+		PlayerPrefs.SetInt("LastFlight", 40);
+		PlayerPrefs.SetInt("Player Score", 90);
+		play.Do("tap PlayAgain", "wait 3");
+		string[] markers = UnityEngine.Object.FindObjectsOfType<DeathScore>().Select(d => d.name + " " + d.surname + " " + d.score).OrderBy(m => m).ToArray();
+		Assert.Equal(new[] { "Bob Lee 300", "My last 40", "My record 90" }, markers);
+	});
 }
