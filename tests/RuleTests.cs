@@ -65,6 +65,16 @@ public class RuleTests {
 	}, endsToday, awards);
 
 	[Fact]
+	public void OnTheTournamentsLastDayAChallengeCannotStartButAPlainRunCan() => Fresh.Run(() => {
+		CacheConfig("2030-12-31", DateTime.Now.ToString("yyyy-MM-dd"));
+		Play play = Launch().Do("tap ChallengeButton", "answer Yes", "wait 2", "tap StartNewChallengeButton", "wait 1");
+		Assert.Contains("[dialog] The tournament is over: Please come back tomorrow. [Exit]", play.Text);
+		Assert.False(PlayerPrefs.HasKey("Last date enter to challenge"));
+		play.Do("answer Exit", "tap BackButton", "wait 1", "tap PlayButton", "wait 1");
+		Assert.True((bool)Get(Find<GUIManager>(), "gameStart"));
+	});
+
+	[Fact]
 	public void ADownloadedConfigReplacesTheValuesAndIsCached() => Fresh.Run(() => {
 		string backend = Path.Combine(Application.persistentDataPath, "backend.json");
 		File.WriteAllText(backend, Resources.Load<TextAsset>("config.json").text.Replace("\"data\":", "\"properties\":")
