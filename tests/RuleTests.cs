@@ -130,6 +130,17 @@ public class RuleTests {
 		Assert.Equal(Arg<string>(1), ((tk2dTextMesh)Get(menu, "highScore")).text);
 	}, score, text);
 
+	[Fact]
+	public void AGameOverUnlocksEveryScoreAchievementTheRunReached() => Fresh.Run(() => {
+		Play play = Launch().Do(Fly);
+		Crash(play);
+		Set(PlaneController.hero, "positiveScore", 5000 * 10f); // a run of exactly 5000
+		Until(play, Find<GameOverMenu>);
+		foreach (string id in new[] { "100", "500", "5000" })
+			Assert.Contains("[Google Play] achievement unlocked: YOUR_ACHIEVEMENT_" + id + "_ID", play.Text);
+		Assert.DoesNotContain("YOUR_ACHIEVEMENT_100000_ID", play.Text);
+	});
+
 	[Theory]
 	[InlineData(0, 1, 2, false)] // the 2nd record does not ask
 	[InlineData(0, 2, 3, true)] // the 3rd does
