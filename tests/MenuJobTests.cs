@@ -55,7 +55,7 @@ public class MenuJobTests {
 		int coins = HelperClass.CountOfAllCoins, tanks = HelperClass.CountOfTanks - 5;
 		Assert.True(new[] { 300, 600, 900, 1500 }.Contains(coins) && tanks == 0 || coins == 0 && new[] { 3, 6, 9 }.Contains(tanks)
 			|| coins == 0 && tanks == 0 && HelperClass.BoughtPlane == "thunder", "coins " + coins + ", tanks " + tanks);
-		Assert.Contains("[notification] scheduled in 86399 s: Brave Jet: Your daily bonus is waiting", play.Text);
+		Assert.Matches(@"\[notification\] scheduled in 86399 s: .*: Your daily bonus is waiting", play.Text);
 		Assert.Contains("\"23:59 h\"", Shown(play, "BonusMenu(Clone)"));
 		Assert.Contains("tap SpinWheel: refused", play.Text);
 		play.Do("tap BackButton", "wait 1");

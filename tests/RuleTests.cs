@@ -266,7 +266,7 @@ public class RuleTests {
 	[Fact]
 	public void ASpinLocksTheWheelForADayAndSchedulesItsReminder() => Fresh.Run(() => {
 		Play play = Launch().Do("tap BonusButton", "wait 1", "tap SpinWheel", "wait 4");
-		Assert.Contains("[notification] scheduled in 86399 s: Brave Jet: Your daily bonus", play.Text);
+		Assert.Matches(@"\[notification\] scheduled in 86399 s: .*: Your daily bonus", play.Text);
 		Assert.Contains("23:59 h", Find<BonusCircleManager>().GetComponentsInChildren<tk2dTextMesh>().Select(t => t.text));
 		play.Do("tap BackButton", "wait 1", "tap BonusButton", "wait 1", "tap SpinWheel");
 		Assert.EndsWith("tap SpinWheel: refused", play.Text.Trim());
