@@ -86,12 +86,12 @@ namespace UnityEngine {
 			return Tree(includeInactive).SelectMany(g => g.Live.OfType<T>()).ToArray();
 		}
 
-			// The first active object of the scene with this name.
+		// The first active object of the scene with this name.
 		public static GameObject Find(string name) {
 			return Engine.SceneObjects().FirstOrDefault(g => g.activeInHierarchy && g.objName == name);
 		}
 
-	public static GameObject[] FindGameObjectsWithTag(string tag) {
+		public static GameObject[] FindGameObjectsWithTag(string tag) {
 			return Engine.SceneObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
 		}
 

@@ -234,12 +234,8 @@ public class iTween : MonoBehaviour
 		else if (callback is string)
 		{
 			GameObject target = args[key + "target"] as GameObject ?? gameObject;
-			if (target == null)
-				return;
-			if (param != null)
+			if (target != null)
 				target.SendMessage((string)callback, param, SendMessageOptions.DontRequireReceiver);
-			else
-				target.SendMessage((string)callback, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 }
