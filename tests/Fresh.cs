@@ -56,4 +56,15 @@ public class Play {
 	}
 
 	public string Text => Out.ToString();
+
+	// Today's leaderboard version at the back end: days since 1970-01-01 of the local date.
+	public static int Today => (DateTime.Now.Date - new DateTime(1970, 1, 1)).Days;
+
+	// Writes the back end's state into the data folder and points BACKEND_FILE at it (before the game starts).
+	public static string Backend(string json) {
+		string file = Path.Combine(Environment.GetEnvironmentVariable("GAME_DATA_DIR"), "backend.json");
+		File.WriteAllText(file, json);
+		Environment.SetEnvironmentVariable("BACKEND_FILE", file);
+		return file;
+	}
 }

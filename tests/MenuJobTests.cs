@@ -8,17 +8,6 @@ using UnityEngine;
 using Xunit;
 
 public class MenuJobTests {
-	// Today's leaderboard version at the back end: days since 1970-01-01 of the local date.
-	static int Today => (DateTime.Now.Date - new DateTime(1970, 1, 1)).Days;
-
-	// Writes the back end's state into the data folder and points BACKEND_FILE at it.
-	static string Backend(string json) {
-		string file = Path.Combine(Environment.GetEnvironmentVariable("GAME_DATA_DIR"), "backend.json");
-		File.WriteAllText(file, json);
-		Environment.SetEnvironmentVariable("BACKEND_FILE", file);
-		return file;
-	}
-
 	static void LogInAs(string id, string name) {
 		Environment.SetEnvironmentVariable("FB_USER_ID", id);
 		Environment.SetEnvironmentVariable("FB_USER_NAME", name);
@@ -64,7 +53,7 @@ public class MenuJobTests {
 
 	[Fact]
 	public void ChallengeAfterLoginAwardsYesterdayAndPostsTheRunToTodaysBoard() => Fresh.Run(() => {
-		string backend = Backend("{\"leaderboards\":{\"DailyScores\":{\"" + (Today - 1) + "\":[" +
+		string backend = Play.Backend("{\"leaderboards\":{\"DailyScores\":{\"" + (Play.Today - 1) + "\":[" +
 			"{\"playerId\":\"7\",\"score\":300,\"data\":{\"name\":\"Bob Lee\",\"facebookid\":\"7\"}}," +
 			"{\"playerId\":\"1\",\"score\":500,\"data\":{\"name\":\"Ann\",\"facebookid\":\"1\"}}]}}}");
 		LogInAs("1", "Ann");
@@ -75,7 +64,7 @@ public class MenuJobTests {
 		Assert.Equal(1000, HelperClass.CountOfAllCoins);
 		Assert.Equal(1, PlayerPrefs.GetInt("WonChallenges"));
 		play.Do("tap StartNewChallengeButton", "wait 0.5");
-		Func<long> posted = () => (long)JsonNode.Parse(File.ReadAllText(backend))["leaderboards"]["DailyScores"][Today.ToString()][0]["score"];
+		Func<long> posted = () => (long)JsonNode.Parse(File.ReadAllText(backend))["leaderboards"]["DailyScores"][Play.Today.ToString()][0]["score"];
 		Assert.Equal(0, posted());
 		play.Do(ShortRun.Skip(1).ToArray());
 		play.Do("tap HomeButton", "wait 1", "tap BackButton", "wait 1", "tap ChallengeButton", "wait 2", "show");
@@ -99,7 +88,7 @@ public class MenuJobTests {
 	public void MoreGamesShowsTheAdAndTheBackEndCanHideItWhileTheBannerNeedsNetwork() => Fresh.Run(() => {
 		string config = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "config.json"));
 		string data = config.Substring(config.IndexOf('{', config.IndexOf("\"data\"")));
-		Backend("{\"properties\":" + data.Substring(0, data.LastIndexOf('}')).Replace("\"MoreGamesVisible\": {\"value\": true}", "\"MoreGamesVisible\": {\"value\": false}") + "}");
+		Play.Backend("{\"properties\":" + data.Substring(0, data.LastIndexOf('}')).Replace("\"MoreGamesVisible\": {\"value\": true}", "\"MoreGamesVisible\": {\"value\": false}") + "}");
 		// Offline at launch: the banner finds nothing to show; the device is online again at once.
 		Application.internetReachability = NetworkReachability.NotReachable;
 		Play play = new Play().Do("online", "wait 2", "tap MoreGamesButton");

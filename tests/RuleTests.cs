@@ -76,10 +76,8 @@ public class RuleTests {
 
 	[Fact]
 	public void ADownloadedConfigReplacesTheValuesAndIsCached() => Fresh.Run(() => {
-		string backend = Path.Combine(Application.persistentDataPath, "backend.json");
-		File.WriteAllText(backend, Resources.Load<TextAsset>("config.json").text.Replace("\"data\":", "\"properties\":")
+		Play.Backend(Resources.Load<TextAsset>("config.json").text.Replace("\"data\":", "\"properties\":")
 			.Replace("\"SaveMePrice\": {\"value\": 50}", "\"SaveMePrice\": {\"value\": 70}"));
-		Environment.SetEnvironmentVariable("BACKEND_FILE", backend);
 		Launch();
 		Assert.Equal("70", ConfigManager.Instance.configDict["SaveMePrice"].ToString());
 		Assert.Equal(500L, ((Dictionary<string, object>)ConfigManager.Instance.configDict["Promotions"])["WELCOME"]);
@@ -286,10 +284,8 @@ public class RuleTests {
 
 	[Fact]
 	public void LaterRunsFlyMarkersForTheLastFlightTheRecordAndFriendsOnTodaysBoard() => Fresh.Run(() => {
-		string file = Path.Combine(Application.persistentDataPath, "backend.json");
-		File.WriteAllText(file, "{\"leaderboards\":{\"DailyScores\":{\"" + (DateTime.Now.Date - new DateTime(1970, 1, 1)).Days +
+		Play.Backend("{\"leaderboards\":{\"DailyScores\":{\"" + Play.Today +
 			"\":[{\"playerId\":\"7\",\"score\":300,\"data\":{\"name\":\"Bob Lee\",\"facebookid\":\"7\"}}]}}}");
-		Environment.SetEnvironmentVariable("BACKEND_FILE", file);
 		Environment.SetEnvironmentVariable("FB_FRIENDS", "7");
 		Play play = Launch().Do("tap ProfileButton", "wait 1", "tap ShareButton", "answer Yes", "wait 1", "tap BackButton", "wait 1").Do(Fly);
 		Crash(play);
