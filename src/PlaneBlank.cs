@@ -74,12 +74,12 @@ public class PlaneBlank : MonoBehaviour
     {
         int state = PlayerPrefs.GetInt(planeName, -1);
 
-        // "jet" is the default plane: equipped when it has no saved state, or when no plane is
-        // equipped.
+        // "jet" is the default plane: owned when it has no saved state, and equipped when no plane
+        // is equipped.
         if(planeName == "jet" && state == -1)
         {
-            state = 1;
-            PlayerPrefs.SetInt(planeName, 1);
+            state = 0;
+            PlayerPrefs.SetInt(planeName, 0);
         }
         if(planeName == "jet" && transform.parent.GetComponent<PlaneContainer>().SelectPlane() == string.Empty)
         {

@@ -262,6 +262,18 @@ public class RuleTests {
 	}, kind);
 
 	[Fact]
+	public void APlaneWonWithNoSavedJetStaysTheOnlyOneEquippedWhenThePlanesMenuOpensAndFlies() => Fresh.Run(() => {
+		Play play = Launch().Do("tap BonusButton", "wait 1");
+		BonusCircleManager wheel = Find<BonusCircleManager>();
+		int won = Array.FindIndex((DailyBonus[])Get(wheel, "segments"), s => s.bonusType.ToString() == "Plane");
+		wheel.GetType().GetMethod("RollEnd", Any).Invoke(wheel, new object[] { won });
+		play.Do("tap EquipNewPlane", "wait 1", "tap BackButton", "wait 1", "tap ShopButton", "wait 1", "tap PlanesButton", "wait 1");
+		Assert.Equal("0 1", PlayerPrefs.GetInt("jet") + " " + PlayerPrefs.GetInt("thunder"));
+		play.Do("tap BackButton", "wait 1", "tap BackButton", "wait 1", "tap PlayButton", "wait 1");
+		Assert.EndsWith("Equip thunder", play.Text.Split('\n').Last(l => l.StartsWith("Equip")).Trim());
+	});
+
+	[Fact]
 	public void ASpinLocksTheWheelForADayAndSchedulesItsReminder() => Fresh.Run(() => {
 		Play play = Launch().Do("tap BonusButton", "wait 1", "tap SpinWheel", "wait 4");
 		Assert.Matches(@"\[notification\] scheduled in 86399 s: .*: Your daily bonus", play.Text);
