@@ -101,7 +101,7 @@ public class Session {
 		output.WriteLine("quit");
 	}
 
-	// What is on screen: each active root object with its visible texts and sprites, then the open dialog.
+	// What is on screen: each active root object with its visible texts, sprites and pictures, then the open dialog.
 	void Show() {
 		output.WriteLine("-- screen at " + Time.unscaledTime.ToString("0.00", CultureInfo.InvariantCulture) + " s --");
 		foreach (GameObject root in Engine.SceneRoots) {
@@ -110,6 +110,8 @@ public class Session {
 				if (t.enabled && t.text.Length > 0) parts.Add("\"" + t.text.Replace("\n", " / ") + "\"");
 			foreach (var g in root.GetComponentsInChildren<tk2dBaseSprite>().Where(s => s.enabled && s.CurrentSprite != null).GroupBy(s => s.CurrentSprite.name))
 				parts.Add(g.Count() > 1 ? g.Key + " x" + g.Count() : g.Key);
+			foreach (SpriteRenderer r in root.GetComponentsInChildren<SpriteRenderer>().Where(r => r.sprite != null))
+				parts.Add("picture " + r.sprite.texture.width + "x" + r.sprite.texture.height);
 			output.WriteLine(root.name + (parts.Count > 0 ? ": " + string.Join(", ", parts) : ""));
 		}
 		if (DeviceDialog.Current != null) output.WriteLine(DeviceDialog.Current);

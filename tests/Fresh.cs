@@ -22,7 +22,7 @@ public static class Fresh {
 		string data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(data);
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", data);
-		foreach (string name in new[] { "BACKEND_FILE", "FB_USER_ID", "FB_USER_NAME", "FB_FRIENDS" })
+		foreach (string name in new[] { "BACKEND_FILE", "FB_USER_ID", "FB_USER_NAME", "FB_FRIENDS", "WEB_SERVER" })
 			Environment.SetEnvironmentVariable(name, null);
 		TextWriter console = Console.Out;
 		try {

@@ -1,8 +1,12 @@
 // One short test a job of the design for the menu jobs (10 to 17), played through the host's scene with the
 // host's commands.
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
 using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
@@ -98,7 +102,35 @@ public class MenuJobTests {
 		play.Do("tap ProfileButton", "wait 1", "tap BackButton", "wait 1", "tap MoreGamesButton");
 		Assert.NotNull(GameObject.Find("MainMenu(Clone)"));
 		Assert.Contains("tap MoreGamesButton: not found", play.Text);
+		// With the web stand-in: the banner of the list's first game opens, its app address opens, and it closes.
+		Process server = WebServer();
+		try {
+			play = new Play().Do("wait 2", "show");
+			Assert.EndsWith("OpenPromoGame, ClosePromo, picture 512x256", Shown(play, "PromoBanner").Trim());
+			var appUrls = (System.Collections.Generic.List<string>)typeof(AdvertiseDownload).GetField("appUrls", BindingFlags.Instance | BindingFlags.NonPublic)
+				.GetValue(UnityEngine.Object.FindObjectOfType<AdvertiseDownload>());
+			play.Do("tap OpenPromoGame", "tap ClosePromo");
+			Assert.Equal(2, appUrls.Count);
+			Assert.Contains("[open url] " + appUrls[0], play.Text);
+			Assert.Null(GameObject.Find("OpenPromoGame"));
+		} finally {
+			server.Kill();
+		}
 	});
+
+	// The web stand-in (stubs/WebServer/server.py) on a free port of this machine, with WEB_SERVER pointed at it.
+	static Process WebServer() {
+		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+		free.Start();
+		int port = ((IPEndPoint)free.LocalEndpoint).Port;
+		free.Stop();
+		string root = AppContext.BaseDirectory;
+		while (!Directory.Exists(Path.Combine(root, "stubs"))) root = Path.GetDirectoryName(root.TrimEnd('/'));
+		Process server = Process.Start(new ProcessStartInfo("python3", Path.Combine(root, "stubs", "WebServer", "server.py") + " " + port) { RedirectStandardOutput = true });
+		server.StandardOutput.ReadLine(); // "serving on ..."
+		Environment.SetEnvironmentVariable("WEB_SERVER", "http://127.0.0.1:" + port);
+		return server;
+	}
 
 	[Fact]
 	public void TopPlayersShowsTheRunOnTheLeaderboardAndPlayUnlocksTheStartAchievement() => Fresh.Run(() => {

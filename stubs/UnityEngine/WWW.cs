@@ -1,4 +1,6 @@
 // Stand-in for the Unity engine's WWW (plain replacement, not the real engine): a real HTTP GET on a background task; with no network it ends with an error.
+// With the setting WEB_SERVER (such as http://127.0.0.1:8000) the request goes to that server with the address's path and query.
+// The game's first look at isDone waits for the answer, so what a run sees does not hang on the machine's speed.
 using System;
 using System.Net.Http;
 using System.Text;
@@ -9,11 +11,12 @@ namespace UnityEngine {
 	public class WWW {
 		static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 		volatile bool done;
+		Task request;
 		byte[] data = new byte[0];
 
 		public string url { get; private set; }
 		public string error { get; private set; }
-		public bool isDone { get { return done; } }
+		public bool isDone { get { request?.Wait(); return done; } }
 		public byte[] bytes { get { return done ? data : new byte[0]; } }
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 
@@ -24,9 +27,11 @@ namespace UnityEngine {
 				done = true;
 				return;
 			}
-			Task.Run(async () => {
+			string server = Environment.GetEnvironmentVariable("WEB_SERVER");
+			string address = string.IsNullOrEmpty(server) ? url : server.TrimEnd('/') + new Uri(url).PathAndQuery;
+			request = Task.Run(async () => {
 				try {
-					HttpResponseMessage response = await http.GetAsync(url);
+					HttpResponseMessage response = await http.GetAsync(address);
 					data = await response.Content.ReadAsByteArrayAsync();
 					if (!response.IsSuccessStatusCode)
 						error = (int)response.StatusCode + " " + response.ReasonPhrase;
