@@ -96,6 +96,10 @@ static class Scene {
 			"propellerCollider", Parts.Box(propellerTrigger, 0.6f, 1.2f, 1.6f), "triggerCollider", Parts.Box(trigger, 4, 2));
 		Parts.Set(plane.AddComponent<EffectOfTransitionsGenerator>(), "effectOfTransitions", Prefabs.transition, "distanceForNextTransition", 2000f);
 
+		// Autopilot zones at the top and bottom edges of the screen (10 units from the centre line): the tilted
+		// "Player" box reaches one only while the plane is more than 8.1 units off the centre line.
+		foreach (float y in new[] { 11.75f, -11.75f }) Parts.Box(Parts.Obj("AutoPilot", level, 0, y), 40, 4).gameObject.AddComponent<AutoPilot>();
+
 		// The generators the level switches on in play.
 		GameObject bonus = Parts.Obj("BonusGenerator", level, 20, -10, 16.32f);
 		BonusGenerator bg = bonus.AddComponent<BonusGenerator>();

@@ -22,9 +22,9 @@ public class MenuJobTests {
 		return play.Text.Split('\n').Last(l => l.StartsWith(root + ":"));
 	}
 
-	// From the main menu: the tutorial's two controls, then straight up until the plane falls and the game is over.
+	// From the main menu: the tutorial's two controls, then back into the death cloud until the game is over.
 	static readonly string[] ShortRun = { "tap PlayButton", "wait 1", "down BurstButton", "wait 0.2", "up BurstButton",
-		"touch 900 320", "wait 0.1", "move 900 500", "wait 10", "lift" };
+		"touch 900 320", "wait 0.1", "move 700 300", "wait 10", "lift" };
 
 	[Fact]
 	public void ProfileShowsStatisticsAndItsSwitchesMuteAndCancelReminders() => Fresh.Run(() => {

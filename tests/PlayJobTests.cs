@@ -6,9 +6,10 @@ public class PlayJobTests {
 	// Play, and a touch of turbo (the steering below ends the tutorial).
 	static readonly string[] Tutorial = { "wait 1", "tap PlayButton", "wait 3", "down BurstButton", "wait 0.5", "up BurstButton" };
 
-	// A climb straight up stalls the plane until the death cloud catches it and the save-me prompt opens.
+	// Steering back, turning away from the nearer edge (whose autopilot would level the nose), flies the plane into
+	// the death cloud, and the save-me prompt opens.
 	static Play Crash(Play play) {
-		play.Do("touch 900 320", "wait 0.1", "move 900 420");
+		play.Do("touch 900 320", "wait 0.1", PlaneController.hero.transform.position.y > 0 ? "move 700 300" : "move 700 340");
 		for (int i = 0; i < 60 && !Open<SaveHero>(); i++) play.Do("wait 0.25");
 		return play.Do("lift");
 	}

@@ -229,6 +229,19 @@ public class RuleTests {
 		Assert.Equal(3000 + 1000, Bonus());
 	});
 
+	[Fact]
+	public void ThePlaneDrivenIntoTheTopEdgeLevelsItsNoseThereAndStaysOnScreen() => Fresh.Run(() => {
+		Play play = Launch().Do(Fly).Do("touch 900 320", "wait 0.1", "move 900 420", "wait 3");
+		float steepest = 0;
+		for (int i = 0; i < 60; i++, play.Do("wait 0.05")) {
+			float y = PlaneController.hero.transform.position.y;
+			Assert.True(y > 8.1f && y < 8.81f, "y " + y);
+			steepest = Math.Max(steepest, Math.Abs(PlaneController.hero.planeAngle));
+		}
+		Assert.True(steepest < 45, "nose at " + steepest);
+		Assert.False(PlaneController.heroDied);
+	});
+
 	[Theory]
 	[InlineData("", 1000, "Coin300 Coin600 Coin900 Coin1500 Plane1 Tank1 Tank1 Tank1")] // below the 5th plane: its price; dear tanks: 1 at least
 	[InlineData("strato x", 100, "Coin800 Coin1600 Coin2400 Coin4000 Plane10 Tank8 Tank16 Tank24")] // the best owned plane's predecessor; the next plane
