@@ -101,7 +101,8 @@ public class Session {
 		output.WriteLine("quit");
 	}
 
-	// What is on screen: each active root object with its visible texts, sprites and pictures, then the open dialog.
+	// What is on screen: each active root object with its visible texts, sprites and pictures, then the sounds playing
+	// and the open dialog.
 	void Show() {
 		output.WriteLine("-- screen at " + Time.unscaledTime.ToString("0.00", CultureInfo.InvariantCulture) + " s --");
 		foreach (GameObject root in Engine.SceneRoots) {
@@ -111,9 +112,11 @@ public class Session {
 			foreach (var g in root.GetComponentsInChildren<tk2dBaseSprite>().Where(s => s.enabled && s.CurrentSprite != null).GroupBy(s => s.CurrentSprite.name))
 				parts.Add(g.Count() > 1 ? g.Key + " x" + g.Count() : g.Key);
 			foreach (SpriteRenderer r in root.GetComponentsInChildren<SpriteRenderer>().Where(r => r.sprite != null))
-				parts.Add("picture " + r.sprite.texture.width + "x" + r.sprite.texture.height);
+				parts.Add(r.sprite.name.Length > 0 ? r.sprite.name : "picture " + r.sprite.texture.width + "x" + r.sprite.texture.height);
 			output.WriteLine(root.name + (parts.Count > 0 ? ": " + string.Join(", ", parts) : ""));
 		}
+		string[] sounds = UnityEngine.Object.FindObjectsOfType<AudioSource>().Where(a => a.isPlaying).Select(a => a.clip.name).ToArray();
+		if (sounds.Length > 0) output.WriteLine("sounds: " + string.Join(", ", sounds));
 		if (DeviceDialog.Current != null) output.WriteLine(DeviceDialog.Current);
 	}
 }

@@ -47,10 +47,11 @@ static class Menus {
 		return Parts.Button(name, parent, name, 0, 0, target, method);
 	}
 
-	// The coin (and tank) count of a store screen.
+	// The coin (and tank) count of a store screen, with the coin icon that a longer count moves left.
 	static void Counters(GameObject parent, bool tanks) {
 		tk2dTextMesh coins = Text("CoinCount", parent);
 		coins.gameObject.AddComponent<StoreCoin>().countOfCoins = coins;
+		Obj("CoinIcon", parent, -1, 0, 0, "coin").AddComponent<MovedCoin>();
 		if (tanks) {
 			tk2dTextMesh count = Text("TankCount", parent);
 			Set(count.gameObject.AddComponent<StoreTank>(), "label", count);
@@ -72,6 +73,10 @@ static class Menus {
 		Set(free.gameObject.AddComponent<VungleVideoAdsManager>(), "btn_freeCoins", free,
 			"exclamation_mark", Sprite("FreeCoinsMark", free.gameObject, "!").gameObject);
 		Counters(panel, true);
+		Text("Tip", root).gameObject.AddComponent<Tips>();
+		// The planes that fly across behind the menu, from either side.
+		Set(Obj("PlaneAnimationGenerator", root, -20, 2, 1).AddComponent<PlaneAnimationGenerator>(), "prefabPlane", Prefabs.menuPlanes,
+			"LoopStorage", Obj("LoopStorage", root));
 		return root;
 	}
 
@@ -182,7 +187,7 @@ static class Menus {
 		board.yesterdayScoresContent = yesterday;
 		board.inactiveCollider = block;
 		board.player = new List<LeaderboardPlayer>();
-		Text("Caption", go, "Place, players, prize");
+		Caption("Caption", go, "Place, players, prize");
 		Set(board, "myPlace", Text("MyPlace", go), "countOfAllPlaces", Text("Players", go), "prizeSize", Text("Prize", go),
 			"goldAward", gold, "silverAward", silver, "bronzeAward", bronze);
 		for (int i = 1; i <= 7; i++) {
@@ -224,11 +229,16 @@ static class Menus {
 			board.day = Board("TodayBoard", tabs, false);
 			board.week = Text("WeekBoard", tabs, "Week").gameObject;
 			board.mounth = Text("MonthBoard", tabs, "Month").gameObject;
-			Button("DayTab", tabs, tabs, "ChangeToDay");
-			Button("WeekTab", tabs, tabs, "ChangeToWeek");
-			Button("MonthTab", tabs, tabs, "ChangeToMounth");
+			Tab("DayTab", tabs, "ChangeToDay", "Day");
+			Tab("WeekTab", tabs, "ChangeToWeek", "Week");
+			Tab("MonthTab", tabs, "ChangeToMounth", "Month");
 		}
 		return root;
+	}
+
+	// A tab of the board with its localized caption.
+	static void Tab(string name, GameObject tabs, string method, string key) {
+		Caption("Caption", Button(name, tabs, tabs, method).gameObject, key);
 	}
 
 	// A store button whose own label shows the price.
@@ -328,7 +338,7 @@ static class Menus {
 		GameObject root = Obj("GameOverMenu", null);
 		GameOverMenu menu = root.AddComponent<GameOverMenu>();
 		GameObject panel = Obj("Panel", root);
-		Text("Caption", panel, "Game over");
+		Caption("Caption", panel, "Game over");
 		tk2dUIItem skip = Button("SkipCount", root, root, "ThrowShowResult");
 		Set(menu, "btn_home", Button("HomeButton", panel), "btn_restart", Button("PlayAgain", panel), "btn_share", Button("ShareButton", panel),
 			"btn_topPlayers", Button("TopPlayersButton", panel), "btn_buyCoins", Button("CoinsButton", panel), "btn_buyTurbo", Button("TurboButton", panel),

@@ -42,6 +42,10 @@ static class Scene {
 		burst.yellowProgressBar.SetSprite("turbo bar");
 		burst.borderOfProgressBar = Parts.Obj("Border", burstBar, 0, 0, 0, "turbo border");
 		burst.tankOnProgressBar = Parts.Button("HudTank", burstBar, "tank", -3, 0, guiObj, "BuyTankFromGameplay").gameObject;
+		CountOfTankSprite tankSprite = burst.tankOnProgressBar.AddComponent<CountOfTankSprite>();
+		tankSprite.fullTank = Parts.Picture("full tank");
+		tankSprite.emptyTank = Parts.Picture("empty tank");
+		burst.tankOnProgressBar.AddComponent<SpriteRenderer>().sprite = tankSprite.fullTank;
 		burst.circleProgressBar = Parts.Obj("Circle", burstBar, -3, 0, 0, "turbo circle");
 		foreach (GameObject g in new[] { burst.borderOfProgressBar, burst.tankOnProgressBar, burst.circleProgressBar }) g.AddComponent<MeshRenderer>();
 		burst.countTankLabel = Parts.Text("TankCount", burstBar, "0", -4.5f, 0);
@@ -66,14 +70,7 @@ static class Scene {
 		tk2dSprite fireLeft = Parts.Animated(Parts.Obj("FireLeft", plane, -1.8f, 0.2f, 0, "fire", active: false), "fire");
 		tk2dSprite fireRight = Parts.Animated(Parts.Obj("FireRight", plane, -1.8f, -0.2f, 0, "fire", active: false), "fire");
 		tk2dSprite propeller = Parts.Animated(Parts.Obj("Propeller", plane, 1.6f, 0, 0, "propeller"), "spin");
-		GameObject loops = Parts.Obj("LoopGenerator", plane, -1.6f, 0);
-		LoopGenerator lg = loops.AddComponent<LoopGenerator>();
-		lg.prefabWhiteLoop = Prefabs.whiteLoop;
-		lg.prefabRedLoop = Prefabs.redLoop;
-		lg.prefabExhaustWhiteLine = Prefabs.exhaustLine;
-		lg.prefabExhaustWhiteHalfCircle = Prefabs.exhaustHalfCircle;
-		lg.prefabExhaustWhiteCircle = Prefabs.exhaustCircle;
-		lg.LoopStorage = loopStorage;
+		GameObject loops = Prefabs.Loops(plane, loopStorage).gameObject;
 		GameObject cuts = Parts.Obj("CutCloudGenerator", plane, 1.6f, 0);
 		CutCloudGenerator cg = cuts.AddComponent<CutCloudGenerator>();
 		cg.prefabBlueLoop = Prefabs.blueLoop;
@@ -163,6 +160,6 @@ static class Scene {
 	// A tutorial prompt of two lines that fades out once its control is used.
 	static HidingLabel Prompt(string name, float x, string tap, string to) {
 		GameObject go = Parts.Obj(name, null, x, -3, 0, active: false);
-		return Parts.Set(go.AddComponent<HidingLabel>(), "labelTap", Parts.Text("Tap", go, tap, 0, 0.6f), "labelTo", Parts.Text("To", go, to, 0, -0.6f));
+		return Parts.Set(go.AddComponent<HidingLabel>(), "labelTap", Parts.Caption("Tap", go, tap, 0, 0.6f), "labelTo", Parts.Caption("To", go, to, 0, -0.6f));
 	}
 }
