@@ -21,6 +21,7 @@ public class PlayJobTests {
 
 	[Fact]
 	public void RunTeachesTheControlsBurnsTurboScoresAndEndsInSaveMe() => Fresh.Run(() => {
+		Random.InitState(7); // the same level each time: no fuel pickup while the turbo burns
 		Play play = new Play().Do("wait 1", "tap PlayButton", "wait 3", "show");
 		Assert.Contains("TapToBurst: \"Hold here\", \"for turbo\"", play.Text);
 		Assert.Contains("TapToRule: \"Touch here\", \"to steer\"", play.Text);
