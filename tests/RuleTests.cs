@@ -263,11 +263,7 @@ public class RuleTests {
 		Play play = Launch();
 		PlayerPrefs.SetInt("jet", 1); // equipped
 		play.Do("tap BonusButton", "wait 1");
-		BonusCircleManager wheel = Find<BonusCircleManager>();
-		DailyBonus[] segments = (DailyBonus[])Get(wheel, "segments");
-		int won = Array.FindIndex(segments, s => s.bonusType.ToString() == Arg<string>(0));
-		wheel.GetType().GetMethod("RollEnd", Any).Invoke(wheel, new object[] { won }); // where the spin's tween ends
-		int amount = segments[won].bonusAmount;
+		int amount = Win(Arg<string>(0)).bonusAmount;
 		Assert.Equal(Arg<string>(0) == "Coin" ? amount : 0, HelperClass.CountOfAllCoins);
 		Assert.Equal(Arg<string>(0) == "Tank" ? 5 + amount : 5, HelperClass.CountOfTanks);
 		Assert.Equal(Arg<string>(0) == "Plane" ? "0 1 thunder" : "1 -1 jet", PlayerPrefs.GetInt("jet") + " " + PlayerPrefs.GetInt("thunder", -1) + " " + HelperClass.BoughtPlane);
@@ -277,14 +273,21 @@ public class RuleTests {
 	[Fact]
 	public void APlaneWonWithNoSavedJetStaysTheOnlyOneEquippedWhenThePlanesMenuOpensAndFlies() => Fresh.Run(() => {
 		Play play = Launch().Do("tap BonusButton", "wait 1");
-		BonusCircleManager wheel = Find<BonusCircleManager>();
-		int won = Array.FindIndex((DailyBonus[])Get(wheel, "segments"), s => s.bonusType.ToString() == "Plane");
-		wheel.GetType().GetMethod("RollEnd", Any).Invoke(wheel, new object[] { won });
+		Win("Plane");
 		play.Do("tap EquipNewPlane", "wait 1", "tap BackButton", "wait 1", "tap ShopButton", "wait 1", "tap PlanesButton", "wait 1");
 		Assert.Equal("0 1", PlayerPrefs.GetInt("jet") + " " + PlayerPrefs.GetInt("thunder"));
 		play.Do("tap BackButton", "wait 1", "tap BackButton", "wait 1", "tap PlayButton", "wait 1");
 		Assert.EndsWith("Equip thunder", play.Text.Split('\n').Last(l => l.StartsWith("Equip")).Trim());
 	});
+
+	// Ends a spin of the open wheel on the first segment of the kind (where the spin's tween would stop): the segment won.
+	static DailyBonus Win(string kind) {
+		BonusCircleManager wheel = Find<BonusCircleManager>();
+		DailyBonus[] segments = (DailyBonus[])Get(wheel, "segments");
+		int won = Array.FindIndex(segments, s => s.bonusType.ToString() == kind);
+		wheel.GetType().GetMethod("RollEnd", Any).Invoke(wheel, new object[] { won });
+		return segments[won];
+	}
 
 	[Fact]
 	public void ASpinLocksTheWheelForADayAndSchedulesItsReminder() => Fresh.Run(() => {
