@@ -57,8 +57,10 @@ public class AudioManager : MonoBehaviour {
 	{
 		DontDestroyOnLoad(this);
 		
-		if(myInstance != null)
+		if(myInstance != null && myInstance != this)
 			Destroy(gameObject);
+		else
+			myInstance = this;
 	}
 	
 	void Start () 
@@ -66,7 +68,9 @@ public class AudioManager : MonoBehaviour {
 		bool iPodMusicPlayed = false;
 
 		
+#if UNITY_IOS && !UNITY_EDITOR
 		iPodMusicPlayed = _isMusicPlay ();
+#endif
 		if(iPodMusicPlayed)
 		{
 			MuteBackgroundMusic();

@@ -38,6 +38,7 @@ public class BPJoystick : MonoBehaviour
 	/// transform at zero, the inset is in raw screen pixels, matching Touch.position.
 	/// </summary>
 	void OnEnable() {
+		enumeratedJoysticks = false;
 		gui = (GUITexture) GetComponent(typeof(GUITexture));
             defaultRect = gui.pixelInset;
             transform.position = Vector3.zero;        

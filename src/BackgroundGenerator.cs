@@ -27,10 +27,10 @@ public class BackgroundGenerator : MonoBehaviour
             Destroy(decoration);
 
         // The stored index defaults to a random one. The loop then draws until it differs from the
-        // stored one, so each call changes the decoration.
+        // stored one, so each call changes the decoration when there is more than one.
         int dec_choose = PlayerPrefs.GetInt("Decoration", Random.Range(0, decorPrefabs.Length));
-        int e = dec_choose;
-        while (e == dec_choose)
+        int e = Random.Range(0, decorPrefabs.Length);
+        while (e == dec_choose && decorPrefabs.Length > 1)
         {
             e = Random.Range(0, decorPrefabs.Length);
         }

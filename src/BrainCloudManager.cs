@@ -105,7 +105,7 @@ public class BrainCloudManager : ISN_Singleton<BrainCloudManager> {
         }
 
 
-        BrainCloudWrapper.GetBC().SocialLeaderboardService.PostScoreToLeaderboard(leaderboardID, score, "{\"name\":\"" + FacebookManager.shared().fbname + "\",\"facebookid\":\"" + FacebookManager.shared().fbID + "\"}", null, null);
+        BrainCloudWrapper.GetBC().SocialLeaderboardService.PostScoreToLeaderboard(leaderboardID, score, JsonWriter.Serialize(new Dictionary<string, object> { { "name", FacebookManager.shared().fbname }, { "facebookid", FacebookManager.shared().fbID } }), null, null);
     }
 
     public List<Dictionary<string, object>> JsonToListOfDictionary(string json)
@@ -160,7 +160,7 @@ public class BrainCloudManager : ISN_Singleton<BrainCloudManager> {
                 }
             }
 
-            lastLeaderboardVersion = maxId;
+            lastLeaderboardVersion = maxId == -1 ? 1 : maxId;
         }
         else
         {

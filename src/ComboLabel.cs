@@ -72,12 +72,12 @@ public class ComboLabel : MonoBehaviour
 
 	private void OnEnable()
 	{
-		iTween.ScaleBy(base.gameObject, iTween.Hash("x", 1.5f, "y", 1.5f, "time", 0.1f, "easytype", iTween.EaseType.easeInOutQuart, "oncomplete", "ScaleDown", "oncompletetarget", base.gameObject));
+		iTween.ScaleBy(base.gameObject, iTween.Hash("x", 1.5f, "y", 1.5f, "time", 0.1f, "easetype", iTween.EaseType.easeInOutQuart, "oncomplete", "ScaleDown", "oncompletetarget", base.gameObject));
 	}
 
 	private void ScaleDown()
 	{
-		iTween.ScaleTo(base.gameObject, iTween.Hash("x", 1f, "y", 1f, "time", 0.1f, "easytype", iTween.EaseType.easeInOutQuart, "oncomplete", "DestroySelf", "oncompletetarget", base.gameObject));
+		iTween.ScaleTo(base.gameObject, iTween.Hash("x", 1f, "y", 1f, "time", 0.1f, "easetype", iTween.EaseType.easeInOutQuart, "oncomplete", "DestroySelf", "oncompletetarget", base.gameObject));
 	}
 
 	private void DestroySelf()

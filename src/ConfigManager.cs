@@ -34,7 +34,7 @@ public class ConfigManager : ISN_Singleton<ConfigManager>
         }
         else
         {
-            json = Resources.Load<TextAsset>(filename).text;
+            json = Resources.Load<TextAsset>(Path.GetFileNameWithoutExtension(filename)).text;
         }
         try
         {

@@ -50,6 +50,6 @@ public class CountOfTankSprite : MonoBehaviour
 	{
 		// Stop ends the endless ping-pong scale before tweening back to the stored size.
 		iTween.Stop(base.gameObject);
-		iTween.ScaleTo(base.gameObject, iTween.Hash("x", scale.x, "y", scale.y, "looptype", "pingPong", "time", 0.5f));
+		iTween.ScaleTo(base.gameObject, iTween.Hash("x", scale.x, "y", scale.y, "time", 0.5f));
 	}
 }

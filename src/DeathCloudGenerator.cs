@@ -136,7 +136,7 @@ public class DeathCloudGenerator : MonoBehaviour
 	
 	/// <summary>
 	/// Sorts ascending by score, with entries lacking DeathScore first. Each marker is then pushed
-	/// 0.02 further in z.
+	/// 0.02 further in z for each place it has in that order.
 	/// </summary>
 	void SetZPositionToAllCloud()
 	{
@@ -152,7 +152,7 @@ public class DeathCloudGenerator : MonoBehaviour
 		int i = 0;
 		foreach (var t in deathClouds)
 		{
-			t.transform.position += new Vector3(0,0,0.02f);
+			t.transform.position += new Vector3(0,0,0.02f * i);
 			i++;
 		}
 	}

@@ -214,6 +214,7 @@ public class FacebookManager {
 			{
 				OnLoad(null);
 			}
+			www.Dispose();
 		}
 	}
     #region Parse
@@ -261,9 +262,10 @@ public class FacebookManager {
 				int curScore = Convert.ToInt32(entry["score"].ToString());
 				Debug.Log("User"+user["name"] );
 				Debug.Log("score"+entry["score"]);
-				  friendScores.Add(user["name"].ToString(),curScore);
+				  friendScores[user["name"].ToString()] = curScore;
 				scores.Add(entry);
 				}
+			userScores = friendScores;
 		}
 	}
     #endregion

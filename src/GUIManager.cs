@@ -203,6 +203,7 @@ public class GUIManager : MonoBehaviour
              {
                  tk2dUIItem btn = gameOverButtons[i];
                  btn.gameObject.SetActive(true);
+                 btn.transform.position = new Vector3(0, posy, 0);
 
                  posy = posy + 2;
              }

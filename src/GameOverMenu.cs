@@ -37,6 +37,9 @@ public class GameOverMenu : MonoBehaviour {
 		btn_buyTurbo.OnClickUIItem += HideMenu;
 		
 		btn_topPlayers.OnClickUIItem += GUIManager.Instance.ShowGameCenter;
+		scaleScore = highScore.transform.localScale;
+		scaleScoreCoin = coinsScore.transform.localScale;
+		scaleCoin = coin.transform.localScale;
 		
 		// In a challenge run the home button leaves through ChalengeWithoutResult, and
 		// UnscribeEvent must test the same flag so it removes the handlers that were actually
@@ -214,8 +217,7 @@ public class GameOverMenu : MonoBehaviour {
 			yield return new WaitForSeconds(0.01f);
 		}
 		highScore.text = NumberToString(runScore);
-		// Both tweens name startShowCoins as their oncomplete, so it may be called twice and start
-		// showCoins twice.
+		// Both tweens name startShowCoins as their oncomplete; only the first call starts showCoins.
 		iTween.ScaleFrom(highScore.gameObject, iTween.Hash("x", scaleScore.x*2, "y", scaleScore.y*2,
 		                                                   "time",1f,"oncomplete","startShowCoins", "oncompletetarget",this.gameObject));
 		comboScore.gameObject.SetActive(true);
@@ -241,6 +243,7 @@ public class GameOverMenu : MonoBehaviour {
 	/// showScore.
 	/// </summary>
 	void startShowCoins(){
+		if(coinsScore.gameObject.activeSelf) return;
 		coinsScore.gameObject.SetActive(true);
 		StartCoroutine(showCoins());
 	}

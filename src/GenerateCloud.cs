@@ -24,6 +24,7 @@ public class GenerateCloud : MonoBehaviour
     {
         weightOfGenerate = 20;
         radiusCollider = 4f;
+        changeRadiusCollider(radiusCollider);
     }
 
     /// <summary>

@@ -51,7 +51,7 @@ public class HidingLabel : MonoBehaviour
 		// Hides the labels, then restores full alpha so they appear opaque when shown again.
 		this.gameObject.SetActive (false);
 		Color tmpColorA = labelTap.color;
-		tmpColorA.a = 1;
+		tmpColorA.a = alphaChanel = 1;
 		labelTap.color = tmpColorA;
 		labelTo.color = tmpColorA;
 		hided = false;

@@ -45,7 +45,7 @@ public class LanguageManager : MonoBehaviour
 			returnLanguageHashtable = returnHashtable ["English"] as Hashtable;
 		}
 		
-		return returnLanguageHashtable [key].ToString ();
+		return (returnLanguageHashtable [key] ?? key).ToString ();
 	}
 	
 	IEnumerator DonwloadLanguageDictionary() {

@@ -8,6 +8,7 @@ public class LeaderboardPlayer : MonoBehaviour
 	public tk2dTextMesh score;
 	public tk2dSprite spritePosition;
 	public string fbID; 
+	public float nameShift;
 	public SpriteRenderer avatar;  
 	
 	void OnEnable(){

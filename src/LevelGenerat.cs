@@ -130,7 +130,7 @@ public class LevelGenerat : MonoBehaviour
             Debug.Log("Start tutorial");
             StartTutorial();
         }
-        else
+        else if (start)
         {
             CompleteTutorial();
         }

@@ -94,6 +94,7 @@ public class MovementContainer : MonoBehaviour
                     int maskTemp = (1 << LayerMask.NameToLayer("Ignore Raycast"));
                     if(Physics.Raycast(ray, 50f, maskTemp))
                     {
+                        touchStart = false;
                         return;
                     }
 

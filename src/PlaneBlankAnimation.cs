@@ -220,7 +220,7 @@ public class PlaneBlankAnimation : MonoBehaviour
         iTween.ScaleTo(button.gameObject, iTween.Hash("x", 1f, "y", 1f, "z", 1f, "time", 0.03f, "easetype", iTween.EaseType.easeOutSine));
     }
 
-    void OnDestroy() 
+    void OnDisable() 
     {
         gameObject.GetComponent<tk2dUIItem>().OnDownUIItem -= PressButtonDown;
         gameObject.GetComponent<tk2dUIItem>().OnUp -= LeaveButton;

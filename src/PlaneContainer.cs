@@ -62,7 +62,7 @@ public class PlaneContainer : MonoBehaviour
     public void SetPlaneToCenter(GameObject plane)
     {
         Vector3 newPos = transform.position;
-        newPos.x -= plane.transform.localPosition.x;
+        newPos.x -= plane.transform.position.x;
         transform.position = newPos;
     }
 

@@ -773,7 +773,7 @@ public class PlaneController : MonoBehaviour
             {
                 base.transform.position = Vector3.Lerp
                 (
-                    pos, new Vector3(pos.x, pos.y + Mathf.Sin(getSelf(gameObject).planeAngle * 3.1415f / 180.0f) * moveSpeed * (startMoveSpeed / moveSpeed) * (startMoveSpeed / moveSpeed), pos.z),
+                    pos, new Vector3(pos.x, pos.y + Mathf.Sin(getSelf(gameObject).planeAngle * 3.1415f / 180.0f) * moveSpeed * (startMoveSpeed / moveSpeed), pos.z),
                     Time.deltaTime
                 );
             }

@@ -46,9 +46,10 @@ public class PleaseBuyPlanePopup : PlaneBlankAnimation
 					}
 					break;
 				}
-				// The first candidate that costs too much removes the popup, so a cheaper plane
-				// later in the list is never offered.
+				// The first candidate that costs too much removes the popup and ends the search, so a
+				// cheaper plane later in the list is never offered.
 				UnityEngine.Object.Destroy(base.transform.parent.gameObject);
+				break;
 			}
 		}
 		// With nothing affordable the popup removes itself; Destroy takes effect at end of frame,
@@ -110,7 +111,7 @@ public class PleaseBuyPlanePopup : PlaneBlankAnimation
 	}
 
 	/// <summary>
-	/// Handlers added in OnEnable are removed here, not in OnDisable.
+	/// Removes this class's handlers; the base's OnDisable removes those its OnEnable added.
 	/// </summary>
 	private void OnDestroy()
 	{

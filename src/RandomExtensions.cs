@@ -5,9 +5,11 @@ using UnityEngine;
 
 internal static class RandomExtensions
 {
+    static readonly System.Random shared = new System.Random();
+
     public static T Random<T>(this IEnumerable<T> list)
     {
-        return Random(list, new System.Random());
+        return Random(list, shared);
     }
 
     public static T Random<T>(this IEnumerable<T> list, System.Random rand)
@@ -29,7 +31,7 @@ internal static class RandomExtensions
 
     public static IEnumerable<T> Shuffle<T>(this IEnumerable<T> source)
     {
-        return source.Shuffle(new System.Random());
+        return source.Shuffle(shared);
     }
 
     public static IEnumerable<T> Shuffle<T>(this IEnumerable<T> source, System.Random rand)
@@ -43,7 +45,7 @@ internal static class RandomExtensions
 
     public static void Shuffle<T>(this IList<T> list)
     {
-        list.Shuffle(new System.Random());
+        list.Shuffle(shared);
     }
 
     /// <summary>

@@ -225,9 +225,10 @@ public class ScrollContent : MonoBehaviour
                         {
                             name += "...";
                         }
-                        // This shift is added each time rows are filled, so showing the board
-                        // again moves the name further each time.
-                        player[i].name.transform.position += new Vector3(0.35f * (lenPos - 1), 0f, 0f);
+                        // The name sits right of its place by the rank's length; the shift of the
+                        // last fill is taken back first.
+                        player[i].name.transform.position += new Vector3(0.35f * (lenPos - 1) - player[i].nameShift, 0f, 0f);
+                        player[i].nameShift = 0.35f * (lenPos - 1);
                         player[i].name.text = name;
                         player[i].gameObject.SetActive(true);
                         playerIndex++;
@@ -260,7 +261,8 @@ public class ScrollContent : MonoBehaviour
                         {
                             name += "...";
                         }
-                        player[tmpIndex].name.transform.position += new Vector3(0.35f * (lenPos - 1), 0f, 0f);
+                        player[tmpIndex].name.transform.position += new Vector3(0.35f * (lenPos - 1) - player[tmpIndex].nameShift, 0f, 0f);
+                        player[tmpIndex].nameShift = 0.35f * (lenPos - 1);
                         player[tmpIndex].name.text = name;
                         player[tmpIndex].gameObject.SetActive(true);
                         tmpIndex++;

@@ -74,7 +74,7 @@ public class ScrollDeathCloud : MonoBehaviour {
             transform.position = position;
         }
         // Pushes the cloud back by 15 units over one second.
-        iTween.MoveBy(gameObject, iTween.Hash("x", -15f, "time", 1f, "easetype", "liear"));
+        iTween.MoveBy(gameObject, iTween.Hash("x", -15f, "time", 1f, "easetype", "linear"));
     }
 
     IEnumerator CantDiedFromDeathCloudDelay()
@@ -104,14 +104,14 @@ public class ScrollDeathCloud : MonoBehaviour {
 
     void OnEnable()
     {
-        iTween.MoveBy(gameObject, iTween.Hash("x", -5f, "time", 0.98f, "easetype", "liear"));
+        iTween.MoveBy(gameObject, iTween.Hash("x", -5f, "time", 0.98f, "easetype", "linear"));
     }
 	
 	void Update ()
     {
         // Every 300 frames the speed rises by 1 to 5 steps. The frame count does not advance while
-        // the hero is dead, so no rises happen then.
-        if (timerForUpSpeed % 300 == 0)
+        // the hero is dead, and no rises happen then.
+        if (timerForUpSpeed % 300 == 0 && !PlaneController.heroDied)
         {
             float rnd = Random.value * 4f + 1f;
             deathCloudSpeed += pieceOfDeathCloudSpeed * rnd;

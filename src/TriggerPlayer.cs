@@ -46,7 +46,7 @@ public class TriggerPlayer : MonoBehaviour {
 
     void OnTriggerStay(Collider other)
     {
-        if (other.tag == "Cloud")
+        if (other.tag == "Cloud" && !PlaneController.isBurst)
         {
             if (PlaneController.heroDied)
                 return;

@@ -24,4 +24,11 @@ public class JobTests {
 		play.Do("tap PlayButton", "wait 1");
 		Assert.Equal(1, PlayerPrefs.GetInt("FirstPlay"));
 	});
+
+	[Fact]
+	public void LaunchWithSoundOffPlaysNoMusic() => Fresh.Run(() => {
+		PlayerPrefs.SetInt("Sound", 0);
+		new Play().Do("wait 2");
+		Assert.False(Object.FindObjectsOfType<AudioSource>().Single(s => s.clip.name == "music").isPlaying);
+	});
 }

@@ -50,7 +50,7 @@ public class RuleTests {
 
 	// The bundled config with one text replaced, as the copy cached in the data folder (read at launch).
 	static void CacheConfig(string from, string to) {
-		string json = Resources.Load<TextAsset>("config.json").text;
+		string json = Resources.Load<TextAsset>("config").text;
 		Assert.Contains(from, json);
 		File.WriteAllText(Path.Combine(Application.persistentDataPath, "config.json"), json.Replace(from, to));
 	}
@@ -76,7 +76,7 @@ public class RuleTests {
 
 	[Fact]
 	public void ADownloadedConfigReplacesTheValuesAndIsCached() => Fresh.Run(() => {
-		Play.Backend(Resources.Load<TextAsset>("config.json").text.Replace("\"data\":", "\"properties\":")
+		Play.Backend(Resources.Load<TextAsset>("config").text.Replace("\"data\":", "\"properties\":")
 			.Replace("\"SaveMePrice\": {\"value\": 50}", "\"SaveMePrice\": {\"value\": 70}"));
 		Launch();
 		Assert.Equal("70", ConfigManager.Instance.configDict["SaveMePrice"].ToString());
@@ -208,6 +208,67 @@ public class RuleTests {
 		Assert.Equal(0.1f, burst.getVolumeOfTank(), 3);
 		Assert.Equal(7, HelperClass.CountOfTanks);
 		Assert.Equal("7", burst.countTankLabel.text);
+	});
+
+	[Fact]
+	public void WithOneDecorationTheSceneryKeepsIt() => Fresh.Run(() => {
+		Launch();
+		BackgroundGenerator scenery = Find<BackgroundGenerator>();
+		GameObject only = ((GameObject[])Get(scenery, "decorPrefabs"))[0];
+		Set(scenery, "decorPrefabs", new[] { only });
+		PlayerPrefs.SetInt("Decoration", 0); // the one shown last
+		Assert.True(System.Threading.Tasks.Task.Run(scenery.ChangeDecoration).Wait(5000), "the decoration is never chosen");
+		Assert.Equal(0, PlayerPrefs.GetInt("Decoration"));
+	});
+
+	[Fact]
+	public void TheDeathCloudGainsNoSpeedWhileThePlaneIsDown() => Fresh.Run(() => {
+		Play play = Launch().Do(Fly);
+		Crash(play);
+		ScrollDeathCloud cloud = Find<ScrollDeathCloud>();
+		Set(cloud, "timerForUpSpeed", 300); // the plane went down on a frame of a speed rise
+		float speed = (float)Get(cloud, "deathCloudSpeed");
+		play.Do("wait 1");
+		Assert.Equal(speed, (float)Get(cloud, "deathCloudSpeed"));
+	});
+
+	[Fact]
+	public void TurboCarriesThePlaneThroughACloudUnslowedAndWithoutItTheCloudSlows() => Fresh.Run(() => {
+		Play play = Launch().Do(Fly).Do("down BurstButton");
+		Cloud cloud = Until(play, () => UnityEngine.Object.FindObjectsOfType<Cloud>().FirstOrDefault(c => c.transform.position.x > -30));
+		for (int i = 0; i < 10; i++, play.Do("wait 0.02"))
+			cloud.transform.position = PlaneController.hero.transform.position;
+		Assert.False(PlaneController.heroSlow);
+		play.Do("up BurstButton");
+		for (int i = 0; i < 10; i++, play.Do("wait 0.02"))
+			cloud.transform.position = PlaneController.hero.transform.position;
+		Assert.True(PlaneController.heroSlow);
+	});
+
+	[Fact]
+	public void TheEmptyTankPulsesUntilFuelBringsASpareThenSettles() => Fresh.Run(() => {
+		Play play = Launch().Do(Fly);
+		Transform tank = Find<CountOfTankSprite>().transform;
+		Vector3 size = tank.localScale;
+		Set(Burst.Instance, "countTank", 0);
+		play.Do("wait 0.25");
+		Assert.NotEqual(size, tank.localScale);
+		Burst.Instance.addFuel(1f);
+		play.Do("wait 2");
+		Assert.Equal(size, tank.localScale);
+	});
+
+	[Fact]
+	public void TodaysBoardShownAgainKeepsItsNamesInPlace() => Fresh.Run(() => {
+		Play.Backend("{\"leaderboards\":{\"DailyScores\":{\"" + Play.Today + "\":[" + string.Join(",", Enumerable.Range(1, 12).Select(i =>
+			"{\"playerId\":\"" + i + "\",\"score\":" + (1300 - 100 * i) + ",\"data\":{\"name\":\"P" + i + "\",\"facebookid\":\"" + i + "\"}}")) + "]}}}");
+		Environment.SetEnvironmentVariable("FB_USER_ID", "12");
+		PlayerPrefs.SetString("Last date enter to challenge", AESCryptography.Encrypt(DateTime.Now.Date.ToString(), "ENCRYPTION_PASSPHRASE", "ENCRYPTION_SALT", "SHA1", 2, "ENCRYPTION_IV_16", 256));
+		Play play = Launch().Do("tap ChallengeButton", "answer Yes", "wait 2");
+		Func<float> at = () => UnityEngine.Object.FindObjectsOfType<LeaderboardPlayer>().Single(p => p.position.text == "12").name.transform.position.x;
+		float x = at();
+		play.Do("tap WeekTab", "tap DayTab", "wait 2");
+		Assert.Equal(x, at());
 	});
 
 	// n turns of the finger counterclockwise around the joystick's centre: n loops of the plane.

@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine {
 
-	public class WWW {
+	public class WWW : IDisposable {
 		static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 		volatile bool done;
 		Task request;
@@ -40,6 +40,10 @@ namespace UnityEngine {
 				}
 				done = true;
 			});
+		}
+
+		public void Dispose() {
+			data = new byte[0];
 		}
 
 		// A texture the size of the downloaded picture (PNG or JPEG); anything else gives the engine's 8x8 error texture.
