@@ -34,9 +34,9 @@ public class AwardMenu : MonoBehaviour {
 		btn_collectPrize.OnClickUIItem -= CollectPrize;
 		HelperClass.CountOfAllCoins += ConfigManager.Instance.GetAward(playerPlace);
 		if(playerPlace > 0 && playerPlace <= 3){
-			int winBarier = PlayerPrefs.GetInt("WonChallenges", 0);
-			winBarier++;
-			PlayerPrefs.SetInt("WonChallenges", winBarier);		
+			int wonChallenges = PlayerPrefs.GetInt("WonChallenges", 0);
+			wonChallenges++;
+			PlayerPrefs.SetInt("WonChallenges", wonChallenges);		
 		}
 		PlayerPrefs.SetInt("CollectToday", 1);
     }

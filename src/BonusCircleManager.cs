@@ -48,7 +48,7 @@ public class BonusCircleManager : MonoBehaviour
 		string currentplaneName = HelperClass.Planes [index < 4 ? 4 : index - 1];
 		
 		int planeCost = int.Parse (ConfigManager.Instance.configDict [currentplaneName + "Price"].ToString ());
-		int tankOf = int.Parse (ConfigManager.Instance.configDict ["PriceOfOneTank"].ToString ());
+		int tankPrice = int.Parse (ConfigManager.Instance.configDict ["PriceOfOneTank"].ToString ());
 		if (index < HelperClass.Planes.Length - 2) {
 			anotherRange = 3;
 		}
@@ -60,7 +60,7 @@ public class BonusCircleManager : MonoBehaviour
 				int cashValue = (int)(coinsPercent [i] * planeCost);
 				seg.SetValue (DailyBonus.Type.Coin, cashValue);
 			} else if (i < coinsRange + anotherRange) {
-				int tankValue = (int)(coinsPercent [i - coinsRange] * planeCost / tankOf);
+				int tankValue = (int)(coinsPercent [i - coinsRange] * planeCost / tankPrice);
 				tankValue = Mathf.Clamp (tankValue, 1, int.MaxValue);
 				seg.SetValue (DailyBonus.Type.Tank, tankValue);
 			} else {

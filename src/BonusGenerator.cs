@@ -46,14 +46,14 @@ public class BonusGenerator : MonoBehaviour
         }
         if (gameStart)
         {
-            int num = (int) PlaneController.hero.GetDistance();
-            if (num - distanceOfPlaneWhenGenerateParachute > distanceForNextParachute)
+            int distance = (int) PlaneController.hero.GetDistance();
+            if (distance - distanceOfPlaneWhenGenerateParachute > distanceForNextParachute)
             {
-                distanceOfPlaneWhenGenerateParachute = num;
+                distanceOfPlaneWhenGenerateParachute = distance;
                 // Spawned 20 units above the generator and parented to it, so it is deactivated
                 // with the generator.
-                GameObject prefab = Instantiate(parachutePrefab, transform.position + Vector3.up * 20, Quaternion.identity) as GameObject;
-                prefab.transform.parent = transform;
+                GameObject parachute = Instantiate(parachutePrefab, transform.position + Vector3.up * 20, Quaternion.identity) as GameObject;
+                parachute.transform.parent = transform;
             }
         }
     }

@@ -21,15 +21,15 @@ public class ComboLabel : MonoBehaviour
 	{
 		textCombo = base.gameObject.GetComponent<tk2dTextMesh>();
 		blink = base.transform.parent.gameObject.GetComponentInChildren<SpriteRenderer>();
-		int num = UnityEngine.Random.Range(0, 5);
+		int colorNumber = UnityEngine.Random.Range(0, 5);
 		// Loops until the roll differs from the previous colour; with five choices this ends
 		// quickly.
-		while (num == lastColorNumber)
+		while (colorNumber == lastColorNumber)
 		{
-			num = UnityEngine.Random.Range(0, 5);
+			colorNumber = UnityEngine.Random.Range(0, 5);
 		}
-		lastColorNumber = num;
-		switch (num)
+		lastColorNumber = colorNumber;
+		switch (colorNumber)
 		{
 		case 0:
 			// The ^C prefix sets the text colour as hex RGBA in 2D Toolkit markup; the combo count
@@ -60,14 +60,14 @@ public class ComboLabel : MonoBehaviour
 
 	private void Update()
 	{
-		Color color = blink.color;
+		Color blinkColor = blink.color;
 		// The glow fades per frame, not per second, so its fade depends on frame rate; the text
 		// fades a quarter of alpha per second.
-		color.a -= 0.025f;
-		blink.color = color;
-		Color color2 = textCombo.color;
-		color2.a -= Time.deltaTime / 4f;
-		textCombo.color = color2;
+		blinkColor.a -= 0.025f;
+		blink.color = blinkColor;
+		Color textColor = textCombo.color;
+		textColor.a -= Time.deltaTime / 4f;
+		textCombo.color = textColor;
 	}
 
 	private void OnEnable()

@@ -46,22 +46,22 @@ public class DeathCloudGenerator : MonoBehaviour
 	void CreateUserScoreCloud(string key)
 	{		
 		// A stored value of 0 means no score is saved and no marker is made.
-		var a = PlayerPrefs.GetInt(key == "LastScore" ? "LastFlight" : "Player " + key, 0);
-		if (a != 0)
+		var savedScore = PlayerPrefs.GetInt(key == "LastScore" ? "LastFlight" : "Player " + key, 0);
+		if (savedScore != 0)
 		{
-			int b = 0;            
-			if (PlaneController.getSelf(gameObject) != null)b = PlaneController.getSelf(gameObject).getScore();
+			int currentScore = 0;            
+			if (PlaneController.getSelf(gameObject) != null)currentScore = PlaneController.getSelf(gameObject).getScore();
 			// x is 2 units per score point relative to the current score. For example, a saved 150
 			// with a current 100 puts the marker 100 units ahead. Own markers sit at z 13.85 and
 			// friends' at 16.6.
 			GameObject lastScoreCloud = Instantiate(deathCloudPrefab,
-				new Vector3((a - b) * 2 + transform.position.x,                
+				new Vector3((savedScore - currentScore) * 2 + transform.position.x,                
 				Random.Range(-2f, 2f), 13.85f), Quaternion.identity) as GameObject;
 			deathClouds.Add(lastScoreCloud);
 			lastScoreCloud.transform.parent = transform;
 
 			DeathScore deathScoreCloud = lastScoreCloud.GetComponent<DeathScore>();
-			deathScoreCloud.score = a;
+			deathScoreCloud.score = savedScore;
 			deathScoreCloud.name = LanguageManager.Instance.StringForCurrentLanguage("My");
 			if (key == "LastScore")
 				deathScoreCloud.surname = LanguageManager.Instance.StringForCurrentLanguage("last");
@@ -181,10 +181,10 @@ public class DeathCloudGenerator : MonoBehaviour
     {
         int space = name.IndexOf(" ");
         int length = name.Length;
-        int yach = length - space;
-        if (yach > 4)
-            yach = 4;
-        int count = Mathf.Min(yach + 1, length - (space + 1));
+        int tailLength = length - space;
+        if (tailLength > 4)
+            tailLength = 4;
+        int count = Mathf.Min(tailLength + 1, length - (space + 1));
         string lastName = name.Substring(space + 1, count);
         Debug.Log(lastName);
         return lastName;

@@ -16,10 +16,10 @@ public class EffectOfTransitionsGenerator : MonoBehaviour
         if (distance > lastDistanceTransition + distanceForNextTransition)
         {
             lastDistanceTransition = distance;
-            var newGameObject = transform.position;
+            var position = transform.position;
             // z 0 keeps the effect on the play layer whatever the generator's depth.
-            newGameObject.z = 0;
-            var TransitionEffect = Instantiate(effectOfTransitions, newGameObject, Quaternion.identity)
+            position.z = 0;
+            var TransitionEffect = Instantiate(effectOfTransitions, position, Quaternion.identity)
                 as GameObject;
             TransitionEffect.transform.parent = transform;
         }

@@ -16,16 +16,16 @@ public class FuckTheApple : MonoBehaviour {
 	
 	void Awake ()
 	{
-		var uf = false;
+		var visible = false;
 		foreach (GameObject p in m_GameObjects) {
-			p.SetActive (uf ^ inverse);
+			p.SetActive (visible ^ inverse);
 		}
-		object zx;
+		object value;
 
-		if (ConfigManager.Instance.configDict!=null&& ConfigManager.instance.configDict.TryGetValue ("MoreGamesVisible", out zx)) {
-			uf = bool.Parse(zx.ToString());
+		if (ConfigManager.Instance.configDict!=null&& ConfigManager.instance.configDict.TryGetValue ("MoreGamesVisible", out value)) {
+			visible = bool.Parse(value.ToString());
 			foreach (GameObject p in m_GameObjects) {
-				p.SetActive (uf ^ inverse);
+				p.SetActive (visible ^ inverse);
 			}
 		}
 	}

@@ -90,12 +90,12 @@ public class GUIManager : MonoBehaviour
     void Awake()
     {
         Input.multiTouchEnabled = false;
-        object isPriceHarder = null;
+        object saveMePrice = null;
         // A "SaveMePrice" value in the remote config replaces the stored revive price at launch.
         // It must parse as an int or int.Parse throws here.
-        if (ISN_Singleton<ConfigManager>.Instance.configDict.TryGetValue("SaveMePrice", out isPriceHarder))
+        if (ISN_Singleton<ConfigManager>.Instance.configDict.TryGetValue("SaveMePrice", out saveMePrice))
         {
-            PlayerPrefs.SetInt("SaveHeroPrice", int.Parse(isPriceHarder.ToString()));
+            PlayerPrefs.SetInt("SaveHeroPrice", int.Parse(saveMePrice.ToString()));
         }
         pauseButton.OnClick += AudioManager.Instance.PlayButtonTap;
     }
@@ -500,8 +500,8 @@ public class GUIManager : MonoBehaviour
         if (btn.name != "PlayButton")
         {
                 DateTime endTournament = DateTime.Parse(ISN_Singleton<ConfigManager>.Instance.configDict["DateOfEndTournament"].ToString());
-                DateTime prevDayTOurnament =  endTournament.Date;  
-                if (prevDayTOurnament.Equals(DateTime.Now.Date))
+                DateTime endDayOfTournament =  endTournament.Date;  
+                if (endDayOfTournament.Equals(DateTime.Now.Date))
                 {
                     UIAlertController.Show(LanguageManager.Instance.StringForCurrentLanguage("Tournament end"), LanguageManager.Instance.StringForCurrentLanguage("Please return tommorow"), LanguageManager.Instance.StringForCurrentLanguage("Exit"), null);
                     return;
@@ -544,8 +544,8 @@ public class GUIManager : MonoBehaviour
         {
 
             DateTime endTournament = DateTime.Parse(ISN_Singleton<ConfigManager>.Instance.configDict["DateOfEndTournament"].ToString());
-            DateTime prevDayTOurnament = endTournament.Date;
-            if (prevDayTOurnament.Equals(DateTime.Now.Date))
+            DateTime endDayOfTournament = endTournament.Date;
+            if (endDayOfTournament.Equals(DateTime.Now.Date))
             {
                 UIAlertController.Show(LanguageManager.Instance.StringForCurrentLanguage("Tournament end"), LanguageManager.Instance.StringForCurrentLanguage("Please return tommorow"), LanguageManager.Instance.StringForCurrentLanguage("Exit"), null);
                 return;

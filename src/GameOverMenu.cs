@@ -286,10 +286,10 @@ public class GameOverMenu : MonoBehaviour {
 		}
 		
 		tmp = numberToDivide;
-		int[] ThousandMas = new int[count];
+		int[] thousands = new int[count];
 		for(int j = count; j > 0; j--)
 		{
-			ThousandMas[j-1] = tmp % 1000;
+			thousands[j-1] = tmp % 1000;
 			tmp /= 1000;
 		}
 		
@@ -299,16 +299,16 @@ public class GameOverMenu : MonoBehaviour {
 			if(i == 0)
 			{
 				if(i != count - 1)
-					strReturn += ThousandMas[i].ToString() + ",";
+					strReturn += thousands[i].ToString() + ",";
 				else
-					strReturn += ThousandMas[i].ToString();
+					strReturn += thousands[i].ToString();
 			}
 			else
 			{
 				if(i < count - 1)
-					strReturn += ThousandToString(ThousandMas[i]) + ",";
+					strReturn += ThousandToString(thousands[i]) + ",";
 				else
-					strReturn += ThousandToString(ThousandMas[i]);
+					strReturn += ThousandToString(thousands[i]);
 			}
 		}
 		

@@ -38,16 +38,16 @@ public class LeaderboardPlayer : MonoBehaviour
 			yield break;
 		}
 		
-		Texture2D textFb2 = null;
+		Texture2D avatarTexture = null;
 		yield return StartCoroutine(FacebookManager.shared().DownloadUserAvatar(fbID, (obj) => 
 		{
-			textFb2 = obj;
+			avatarTexture = obj;
 		}));
-		if (textFb2 != null) 
+		if (avatarTexture != null) 
 		{
 			// Pixels per unit is width/1.3, so the avatar is always 1.3 units wide. A 130 px image
 			// gives 100 px per unit.
-			avatar.sprite = Sprite.Create(textFb2, new Rect(0, 0, textFb2.width, textFb2.height), new Vector2(0.5f, 0.5f), textFb2.width / 1.3f);
+			avatar.sprite = Sprite.Create(avatarTexture, new Rect(0, 0, avatarTexture.width, avatarTexture.height), new Vector2(0.5f, 0.5f), avatarTexture.width / 1.3f);
 		}
 	}
 }

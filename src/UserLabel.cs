@@ -35,25 +35,25 @@ public class UserLabel : MonoBehaviour {
     }
 
     IEnumerator UserImage () {
-        Texture2D textFb2 = null;
+        Texture2D avatarTexture = null;
         yield return StartCoroutine(FacebookManager.shared().DownloadUserAvatar(
-            FacebookManager.shared().fbID, (obj) => { textFb2 = obj; }));
+            FacebookManager.shared().fbID, (obj) => { avatarTexture = obj; }));
 
                 // The callback may never set a texture, and then the existing sprite stays.
-                if (textFb2 != null)
+                if (avatarTexture != null)
         {
             // Pixels per unit is the width divided by 1.3, so the avatar is always 1.3 units wide
             // whatever its resolution; a 260-pixel picture gives 200 pixels per unit.
             avatar.sprite = Sprite.Create(
-                textFb2,
+                avatarTexture,
                 new Rect(
                     0,
                     0,
-                    textFb2.width,
-                    textFb2.height
+                    avatarTexture.width,
+                    avatarTexture.height
                 ),
                 new Vector2(0.5f, 0.5f),
-                textFb2.width / 1.3f
+                avatarTexture.width / 1.3f
             );
         }
     }

@@ -55,11 +55,11 @@ public class VungleVideoAdsManager : MonoBehaviour {
 
         // Config value overrides the default of 100 coins; int.Parse throws if the config value is
         // not a whole number.
-        object calue = null;
+        object value = null;
         int count = 100;
-        if(ConfigManager.Instance.configDict.TryGetValue("VideoAdsPromotion", out calue))
+        if(ConfigManager.Instance.configDict.TryGetValue("VideoAdsPromotion", out value))
         {
-            count = int.Parse(calue.ToString());
+            count = int.Parse(value.ToString());
         }
 
         HelperClass.CountOfAllCoins += count;
