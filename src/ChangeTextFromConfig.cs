@@ -24,8 +24,7 @@ public class ChangeTextFromConfig : MonoBehaviour {
 		object value = null;
 		if(ISN_Singleton<ConfigManager>.Instance.configDict.TryGetValue(key, out value)) {
 			if(withDot) {
-				int x = int.Parse(value.ToString());
-				label.text = NumberToString(x);
+				label.text = NumberToString(int.Parse(value.ToString()));
 		
 			}
 			else

@@ -85,11 +85,10 @@ public class DeathCloudGenerator : MonoBehaviour
 
         foreach (string id in friendsID)
         {
-            var idName = id;
             // Every leaderboard entry whose facebookid matches a friend gets its own marker.
             foreach (Dictionary<string, object> dic in listOfUsers)
             {
-                if (dic["facebookid"].ToString().Equals(idName))
+                if (dic["facebookid"].ToString().Equals(id))
                 {
                     int friendScore = int.Parse(dic["score"].ToString());
                     string friendName = dic["name"].ToString(); 

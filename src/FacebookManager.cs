@@ -82,8 +82,7 @@ public class FacebookManager {
 		canceledByPlayer = false;
 
 		if(!FB.IsLoggedIn){
-			FacebookDelegate<ILoginResult> callback = LoginCallback;
-			FB.LogInWithReadPermissions(null, callback);
+			FB.LogInWithReadPermissions(null, LoginCallback);
 		}
 	}
 

@@ -75,14 +75,13 @@ public class PleaseBuyPlanePopup : PlaneBlankAnimation
 			clicked = true;
 			HelperClass.CountOfAllCoins -= planePrice;
 			coinOnLabel.SetActive(false);
-			string[] planes = HelperClass.Planes;
 			// Saved value 1 marks the equipped plane and 0 an owned one; demoting the others keeps
 			// a single equipped plane.
-			foreach (string text in planes)
+			foreach (string plane in HelperClass.Planes)
 			{
-				if (PlayerPrefs.GetInt(text, -1) == 1)
+				if (PlayerPrefs.GetInt(plane, -1) == 1)
 				{
-					PlayerPrefs.SetInt(text, 0);
+					PlayerPrefs.SetInt(plane, 0);
 				}
 			}
 			PlayerPrefs.SetInt(planeName.ToLower(), 1);

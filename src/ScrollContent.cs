@@ -96,8 +96,7 @@ public class ScrollContent : MonoBehaviour
         List<Dictionary<string, object>> listOfScores = BrainCloudManager.Instance.JsonToListOfDictionary(json);
         if (listOfScores != null)
         {
-            var serverResponses = listOfScores;
-            int count = serverResponses.Count;
+            int count = listOfScores.Count;
             if (count != 0)
             {
                 if (countOfAllPlaces != null)
@@ -115,16 +114,14 @@ public class ScrollContent : MonoBehaviour
                 int counter = 0;
                 int playerIndex = 0;
                 List<Dictionary<string, object>> tmp = new List<Dictionary<string, object>>();
-                foreach (var leadInfo in serverResponses)
+                foreach (var leadInfo in listOfScores)
                 {
-                    var task4 = leadInfo;
-
                     // Positions are 1-based and follow the server's order; the dictionaries from
                     // the response are changed in place.
-                    task4.Add("position", counter + 1);
-                    tmp.Add(task4);
+                    leadInfo.Add("position", counter + 1);
+                    tmp.Add(leadInfo);
                     counter += 1;
-                    string playerFBid = task4["facebookid"].ToString();
+                    string playerFBid = leadInfo["facebookid"].ToString();
                     if (playerFBid == FacebookManager.shared().fbID)
                     {
                         // playerIndex is the player's 1-based rank, or 0 when their Facebook id is
@@ -249,15 +246,14 @@ public class ScrollContent : MonoBehaviour
                             continue;
                         }
 
-                        var task4 = leadInfo;
-                        player[tmpIndex].position.text = task4["position"].ToString();
-                        int lenPos = task4["position"].ToString().Length;
+                        player[tmpIndex].position.text = leadInfo["position"].ToString();
+                        int lenPos = leadInfo["position"].ToString().Length;
                         int lenScore = 0;
                         lenScore = tmp.ElementAt(counter)["score"].ToString().Length;
                         player[tmpIndex].score.text = tmp.ElementAt(counter)["score"].ToString();
                         player[tmpIndex].fbID = tmp.ElementAt(counter)["facebookid"].ToString();
-                        string name = task4["name"].ToString().Substring(0, Mathf.Min(30 - lenPos - lenScore, task4["name"].ToString().Length));
-                        if (name.Length < task4["name"].ToString().Length)
+                        string name = leadInfo["name"].ToString().Substring(0, Mathf.Min(30 - lenPos - lenScore, leadInfo["name"].ToString().Length));
+                        if (name.Length < leadInfo["name"].ToString().Length)
                         {
                             name += "...";
                         }

@@ -165,8 +165,7 @@ public class ScrollDeathCloud : MonoBehaviour {
 
     public float DistanceForPlane()
     {
-        float dist = Mathf.Abs(transform.position.x - PlaneController.getSelf(gameObject).transform.position.x);
-        return dist;
+        return Mathf.Abs(transform.position.x - PlaneController.getSelf(gameObject).transform.position.x);
     }
 
 }
