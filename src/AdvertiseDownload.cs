@@ -65,9 +65,9 @@ public class AdvertiseDownload : MonoBehaviour
 		if(appUrls.Count == 0 || imageUrls.Count == 0)
 			yield break;
 		
-        currentAppUrl = appUrls[0].ToString();
+        currentAppUrl = appUrls[0];
 		
-		StartCoroutine(downloadImage(imageUrls[0].ToString()));
+		StartCoroutine(downloadImage(imageUrls[0]));
 	}
 
 	IEnumerator downloadImage(string url)

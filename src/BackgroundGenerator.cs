@@ -38,7 +38,7 @@ public class BackgroundGenerator : MonoBehaviour
         PlayerPrefs.SetInt("Decoration", e);
 
         // z of 20 places the decoration behind the play layer.
-        GameObject g = Instantiate(decorPrefabs[e], new Vector3(0, 0, 20), Quaternion.identity) as GameObject;
+        GameObject g = Instantiate(decorPrefabs[e], new Vector3(0, 0, 20), Quaternion.identity);
         g.transform.parent = transform;
         decoration = g;
     }

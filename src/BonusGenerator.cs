@@ -52,7 +52,7 @@ public class BonusGenerator : MonoBehaviour
                 distanceOfPlaneWhenGenerateParachute = distance;
                 // Spawned 20 units above the generator and parented to it, so it is deactivated
                 // with the generator.
-                GameObject parachute = Instantiate(parachutePrefab, transform.position + Vector3.up * 20, Quaternion.identity) as GameObject;
+                GameObject parachute = Instantiate(parachutePrefab, transform.position + Vector3.up * 20, Quaternion.identity);
                 parachute.transform.parent = transform;
             }
         }

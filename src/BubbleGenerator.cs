@@ -17,7 +17,7 @@ public class BubbleGenerator : MonoBehaviour
 	        // The int overload of Range excludes its upper bound, so only bubble[0] and bubble[1]
 	        // are ever used.
 	        var tmp = Instantiate (bubble [Random.Range (0, 2)], transform.position + new Vector3 (Random.Range (-0.7f, 0.7f),
-			Random.Range (-0.07f, 0.07f), -0.1f), Quaternion.identity) as GameObject;
+			Random.Range (-0.07f, 0.07f), -0.1f), Quaternion.identity);
 	        tmp.transform.parent = transform;
 	        yield return new WaitForSeconds (0.5f);
 	    }

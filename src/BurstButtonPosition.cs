@@ -14,7 +14,7 @@ public class BurstButtonPosition : MonoBehaviour
 	{
 		// The collider is half the screen wide and shifted right by half its width, so its left
 		// edge sits at the object's origin.
-		BoxCollider bc = (BoxCollider)GetComponent<BoxCollider>();
+		BoxCollider bc = GetComponent<BoxCollider>();
 		Vector3 bcSize = bc.size;
 		bcSize.x = this.ScreenExtents.width / 2;
 		bc.size = bcSize;

@@ -26,14 +26,14 @@ public class CutCloudGenerator : MonoBehaviour
 				var tmp = Instantiate (prefabBlueLoop,
 					new Vector3 (transform.position.x, transform.position.y,
 					             transform.position.z - 3),
-					prefabBlueLoop.transform.rotation) as GameObject;
+					prefabBlueLoop.transform.rotation);
 				tmp.transform.parent = LoopStorage.transform;
 				var cloud = tmp.GetComponent <ScrollCutCloud> ();
 				cloud.moveUp = true;
 				var tmp2 = Instantiate (prefabBlueLoop,
 					new Vector3 (transform.position.x, transform.position.y,
 					             transform.position.z - 3),
-					prefabBlueLoop.transform.rotation) as GameObject;
+					prefabBlueLoop.transform.rotation);
 				tmp2.transform.parent = LoopStorage.transform;
 				cloud = tmp2.GetComponent <ScrollCutCloud> ();
 				cloud.moveUp = false;

@@ -56,7 +56,7 @@ public class DeathCloudGenerator : MonoBehaviour
 			// friends' at 16.6.
 			GameObject lastScoreCloud = Instantiate(deathCloudPrefab,
 				new Vector3((savedScore - currentScore) * 2 + transform.position.x,                
-				Random.Range(-2f, 2f), 13.85f), Quaternion.identity) as GameObject;
+				Random.Range(-2f, 2f), 13.85f), Quaternion.identity);
 			deathClouds.Add(lastScoreCloud);
 			lastScoreCloud.transform.parent = transform;
 
@@ -94,7 +94,7 @@ public class DeathCloudGenerator : MonoBehaviour
                     string friendName = dic["name"].ToString(); 
                     GameObject lastScoreCloud = Instantiate(deathCloudPrefab,
                     new Vector3((friendScore - PlaneController.getSelf(gameObject).getScore()) * 2 + transform.position.x,
-                                Random.Range(-2f, 2f), 16.6f), Quaternion.identity) as GameObject;
+                                Random.Range(-2f, 2f), 16.6f), Quaternion.identity);
                     deathClouds.Add(lastScoreCloud);
                     lastScoreCloud.transform.parent = transform;
 

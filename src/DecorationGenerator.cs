@@ -19,8 +19,7 @@ public class DecorationGenerator : MonoBehaviour
             {
                 // Each decoration uses the prefab's own position and rotation.
                 var prefab = decorationPrefabs[Random.Range(0, decorationPrefabs.Length)];
-                var dec = Instantiate(prefab, prefab.transform.position, prefab.transform.rotation)
-                as GameObject;
+                var dec = Instantiate(prefab, prefab.transform.position, prefab.transform.rotation);
                 dec.transform.parent = transform;
                 dec.SetActive(true);
             }

@@ -19,7 +19,7 @@ public class DropGenerator : MonoBehaviour
     {
         while (true)
         {
-			GameObject tmp = Instantiate(dropPrefab, transform.position - new Vector3(0, 0, 0.32f), Quaternion.identity) as GameObject;
+			GameObject tmp = Instantiate(dropPrefab, transform.position - new Vector3(0, 0, 0.32f), Quaternion.identity);
 			tmp.transform.parent = transform;
 			// The drop interval is 3 s for one volcano, 1 s for 2 to 4, and 0.75 s for 5 or more.
 			if (countOfVolcanoStationedInGame < 2)

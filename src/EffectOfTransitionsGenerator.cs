@@ -19,8 +19,7 @@ public class EffectOfTransitionsGenerator : MonoBehaviour
             var position = transform.position;
             // z 0 keeps the effect on the play layer whatever the generator's depth.
             position.z = 0;
-            var TransitionEffect = Instantiate(effectOfTransitions, position, Quaternion.identity)
-                as GameObject;
+            var TransitionEffect = Instantiate(effectOfTransitions, position, Quaternion.identity);
             TransitionEffect.transform.parent = transform;
         }
 

@@ -860,7 +860,7 @@ public class GUIManager : MonoBehaviour
         LevelGenerat.Instance.mobileController.SetActive(false);
         LevelGenerat.Instance.labels.SetActive(false);
         LevelGenerat.Instance.burstBar.SetActive(false);
-        saveMenu = Instantiate(saveMenuPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+        saveMenu = Instantiate(saveMenuPrefab, Vector3.zero, Quaternion.identity);
     }
 
     public void showGameOver()

@@ -62,7 +62,7 @@ public class GameOverMenu : MonoBehaviour {
 		}
 		
 		// The popup is parented to this menu so it is destroyed along with it.
-		GameObject PleaseBuyPlane = Instantiate(PleaseBuyPlanePopup,new Vector3(0,0,-4), Quaternion.identity) as GameObject;
+		GameObject PleaseBuyPlane = Instantiate(PleaseBuyPlanePopup,new Vector3(0,0,-4), Quaternion.identity);
 		PleaseBuyPlane.transform.parent = transform;
 	}
 	

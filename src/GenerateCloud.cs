@@ -84,7 +84,7 @@ public class GenerateCloud : MonoBehaviour
             var instance = Instantiate(prefab,
                 new Vector3(transform.position.x + Random.value * 60,
                     transform.position.y + Random.value * 30,
-                    transform.position.z), Quaternion.identity) as GameObject;
+                    transform.position.z), Quaternion.identity);
             instance.transform.parent = parentOfClouds.transform;
             var cloud = instance.GetComponent<Cloud>();
             CapsuleCollider sphere = cloud.capsulaTrigger.GetComponent<CapsuleCollider>();

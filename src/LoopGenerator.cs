@@ -53,14 +53,14 @@ public class LoopGenerator : MonoBehaviour {
 				multiplier=2.0f;
 				// The red loop borrows the white prefab's rotation so both colours spawn with the
 				// same orientation.
-				GameObject tmp = (GameObject) Instantiate(prefabRedLoop, new Vector3(transform.position.x,
+				GameObject tmp = Instantiate(prefabRedLoop, new Vector3(transform.position.x,
                                                                                     transform.position.y,
                                                                                     transform.position.z), prefabWhiteLoop.transform.rotation);
 				if(LoopStorage!=null){
 					tmp.transform.parent=LoopStorage.transform;
 				}
 			}else{
-				GameObject tmp = (GameObject) Instantiate(prefabWhiteLoop, new Vector3(transform.position.x,
+				GameObject tmp = Instantiate(prefabWhiteLoop, new Vector3(transform.position.x,
                                                                                      transform.position.y,
                                                                                      transform.position.z), prefabWhiteLoop.transform.rotation);
 				if(LoopStorage!=null){
@@ -78,7 +78,7 @@ public class LoopGenerator : MonoBehaviour {
 			// Exhaust is skipped during the plane's burst but the loop keeps ticking, so output
 			// resumes within one wait once burst ends.
 			if(!PlaneController.isBurst){
-				GameObject tmp = (GameObject) Instantiate(prefabExhaustWhiteLine, new Vector3(transform.position.x+Random.Range(-0.2f,0.2f),
+				GameObject tmp = Instantiate(prefabExhaustWhiteLine, new Vector3(transform.position.x+Random.Range(-0.2f,0.2f),
                                                                                             transform.position.y+ Random.Range(-1f,1f),
                                                                                             transform.position.z+0.01f), transform.rotation);
 				if(LoopStorage!=null){
@@ -94,7 +94,7 @@ public class LoopGenerator : MonoBehaviour {
 		while(true)
 		{
 			if(!PlaneController.isBurst){
-				GameObject tmp = (GameObject) Instantiate(prefabExhaustWhiteHalfCircle, new Vector3(transform.position.x,
+				GameObject tmp = Instantiate(prefabExhaustWhiteHalfCircle, new Vector3(transform.position.x,
                                                                                                     transform.position.y,
                                                                                                     transform.position.z), transform.rotation);
 				if(LoopStorage!=null){
@@ -113,7 +113,7 @@ public class LoopGenerator : MonoBehaviour {
 			if(!PlaneController.isBurst){
 				// Four circles per 0.05 s tick, each jittered, gives about 80 per second.
 				for(int i=0;i<4;i++){
-					GameObject tmp = (GameObject) Instantiate(prefabExhaustWhiteCircle, new Vector3(transform.position.x+Random.Range(-0.2f,0.2f),
+					GameObject tmp = Instantiate(prefabExhaustWhiteCircle, new Vector3(transform.position.x+Random.Range(-0.2f,0.2f),
                                                                                                   transform.position.y + Random.Range(-0.75f,0.9f),
                                                                                                   transform.position.z+0.01f), transform.rotation);
 					if(LoopStorage!=null){

@@ -89,7 +89,7 @@ public class MountGenerator : MonoBehaviour {
 				default:liftMount=Vector3.zero;
 					break;
 				}
-				GameObject tmp = (GameObject) Instantiate(mountPrefab[mountNumber], transform.position+liftMount, Quaternion.identity);
+				GameObject tmp = Instantiate(mountPrefab[mountNumber], transform.position+liftMount, Quaternion.identity);
 				tmp.transform.parent=this.transform;
 				distanceOfPlaneWhenGenerateMount = PlaneController.hero.GetDistance();
 				distanceForNextMount = Random.Range(200,600);
@@ -110,10 +110,10 @@ public class MountGenerator : MonoBehaviour {
 				GameObject tmp = null;
 				switch(decorType){
 				case 0:
-					tmp =(GameObject) Instantiate(forestVolcanoPrefab[Random.Range(0,forestVolcanoPrefab.Length)]);
+					tmp = Instantiate(forestVolcanoPrefab[Random.Range(0,forestVolcanoPrefab.Length)]);
 					break;
 				case 1:
-					tmp =(GameObject) Instantiate(desertVolcanoPrefab[Random.Range(0,desertVolcanoPrefab.Length)]);
+					tmp = Instantiate(desertVolcanoPrefab[Random.Range(0,desertVolcanoPrefab.Length)]);
 					break;
 				default:
 					break;

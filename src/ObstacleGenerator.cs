@@ -70,7 +70,7 @@ public class ObstacleGenerator : MonoBehaviour {
 				}
 				// Sets depth after the switch so every obstacle shares the same z.
 				liftMount.z=16.32f;
-				GameObject tmp = (GameObject) Instantiate(mountPrefab[mountNumber], transform.position+liftMount, Quaternion.identity);
+				GameObject tmp = Instantiate(mountPrefab[mountNumber], transform.position+liftMount, Quaternion.identity);
 				tmp.transform.parent=this.transform;
 				distanceOfPlaneWhenGenerate = PlaneController.hero.GetDistance();
 				distanceForNext = Random.Range(200,600);

@@ -44,7 +44,7 @@ public class PlaneAnimationGenerator : MonoBehaviour {
 
 						GameObject tmp = prefabPlane [Random.Range (0, prefabPlane.Length)];
 
-						tmp = Instantiate (tmp, pos + new Vector3 (0, Random.Range (0f, 4f),-0.01f), Quaternion.identity) as GameObject;
+						tmp = Instantiate (tmp, pos + new Vector3 (0, Random.Range (0f, 4f),-0.01f), Quaternion.identity);
 
 						tmp.transform.parent = transform;	
 

@@ -413,7 +413,7 @@ public class PlaneController : MonoBehaviour
                 Destroy(labelForShowedDeathLoop.gameObject);
             }
             AudioManager.Instance.PlayGameplayComboSound();
-            labelForShowedDeathLoop = Instantiate(labelForDeathLoop, new Vector3(0, 0, -3.68f), Quaternion.identity) as GameObject;
+            labelForShowedDeathLoop = Instantiate(labelForDeathLoop, new Vector3(0, 0, -3.68f), Quaternion.identity);
             // The label is parented under the BonusGenerator among the parent's children, so it
             // moves with that object rather than staying fixed in the world.
             labelForShowedDeathLoop.transform.parent = transform.parent.GetComponentInChildren<BonusGenerator>().transform;

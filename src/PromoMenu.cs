@@ -78,7 +78,7 @@ public class PromoMenu : MonoBehaviour
 
 		// Codes already redeemed; an unknown key yields an empty list, so nothing counts as used.
 		List<string> promo = new List<string>( PlayerPrefsX.GetStringArray("Promotions") );
-		string val = inputField.Text as string;
+		string val = inputField.Text;
 
 		// Matching is exact and case-sensitive against the stored strings.
 		if(promo.Contains(val))

@@ -103,7 +103,7 @@ public class RainGenerator : MonoBehaviour {
 				// spacing plus up to 2.8 jitter.
 				int density=(int)calculateDensity(ScrollDeathCloud.Instance.DistanceForPlane());
 				for(int i=0;i<density;i++){
-					GameObject tmp = (GameObject) Instantiate(drop, new Vector3(transform.position.x+value+i*62f/density+
+					GameObject tmp = Instantiate(drop, new Vector3(transform.position.x+value+i*62f/density+
                                                                               Random.value*(10f/density)*2.8f,transform.position.y,transform.position.z)
                                                              , drop.transform.rotation);
 					tmp.transform.parent = transform;

@@ -17,11 +17,11 @@ public class SaveHero : MonoBehaviour {
 	private float startScaleBar;
 
 	void Awake () {
-		btn_saveHero.OnClickUIItem += new System.Action<tk2dUIItem>(GUIManager.Instance.ClickSaveHero);
-		btn_saveHero.OnClickUIItem += new System.Action<tk2dUIItem>(HideMenu);
-		btn_buyCoins.OnClickUIItem += new System.Action<tk2dUIItem>(GUIManager.Instance.PurchaseShop);
-		btn_buyCoins.OnClickUIItem += new System.Action<tk2dUIItem>(HideMenu);
-		btn_watchVideoAndSaveHero.OnClickUIItem += new System.Action<tk2dUIItem>(WatchVideo);
+		btn_saveHero.OnClickUIItem += GUIManager.Instance.ClickSaveHero;
+		btn_saveHero.OnClickUIItem += HideMenu;
+		btn_buyCoins.OnClickUIItem += GUIManager.Instance.PurchaseShop;
+		btn_buyCoins.OnClickUIItem += HideMenu;
+		btn_watchVideoAndSaveHero.OnClickUIItem += WatchVideo;
 	}
 
 	// Use this for initialization
@@ -87,13 +87,11 @@ public class SaveHero : MonoBehaviour {
 
 
 	void UnscribeEvent() {
-		// Removing a newly created delegate works because delegates for the same target and method
-		// compare equal.
-		btn_saveHero.OnClickUIItem -= new System.Action<tk2dUIItem>(GUIManager.Instance.ClickSaveHero);
-		btn_saveHero.OnClickUIItem -= new System.Action<tk2dUIItem>(HideMenu);
-		btn_buyCoins.OnClickUIItem -= new System.Action<tk2dUIItem>(GUIManager.Instance.PurchaseShop);
-		btn_buyCoins.OnClickUIItem -= new System.Action<tk2dUIItem>(HideMenu);
-		btn_watchVideoAndSaveHero.OnClickUIItem -= new System.Action<tk2dUIItem>(WatchVideo);
+		btn_saveHero.OnClickUIItem -= GUIManager.Instance.ClickSaveHero;
+		btn_saveHero.OnClickUIItem -= HideMenu;
+		btn_buyCoins.OnClickUIItem -= GUIManager.Instance.PurchaseShop;
+		btn_buyCoins.OnClickUIItem -= HideMenu;
+		btn_watchVideoAndSaveHero.OnClickUIItem -= WatchVideo;
 	}
 
 	private void HideMenu() {
