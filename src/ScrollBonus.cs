@@ -17,8 +17,8 @@ public class ScrollBonus : MonoBehaviour {
 		Vector3 pos = transform.position;
 		if(!isGet)
 		{
-			// 0.017453292 converts degrees to radians, so the speed is scaled by cos(angle).
-			float deltaDistance = PlaneController.getSelf(gameObject).moveSpeed * Mathf.Sin((PlaneController.getSelf(gameObject).planeAngle+90)* 0.017453292f);
+			// Deg2Rad converts degrees to radians, so the speed is scaled by cos(angle).
+			float deltaDistance = PlaneController.getSelf(gameObject).moveSpeed * Mathf.Sin((PlaneController.getSelf(gameObject).planeAngle+90)* Mathf.Deg2Rad);
 			transform.Translate(deltaDistance*Vector3.left*Time.deltaTime);
 			
 			if(pos.x<-50f)

@@ -14,7 +14,7 @@ public class ScrollCloud : MonoBehaviour {
 		}
 		
 		
-		float deltaDistance = PlaneController.getSelf(gameObject).moveSpeed * Mathf.Sin((PlaneController.getSelf(gameObject).planeAngle+90)* 0.017453292f)+selfSpeed;
+		float deltaDistance = PlaneController.getSelf(gameObject).moveSpeed * Mathf.Sin((PlaneController.getSelf(gameObject).planeAngle+90)* Mathf.Deg2Rad)+selfSpeed;
 		transform.Translate(deltaDistance*Vector3.left*Time.deltaTime);
 		
 		if(transform.position.x<-50f)
